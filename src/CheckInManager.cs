@@ -1,0 +1,131 @@
+using System;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.Events;
+
+public class CheckInManager : BaseManager<CheckInManager>
+{
+	public DateTimePersistentProperty checkInDate { get; private set; }
+
+	public IntPersistentProperty checkInDays { get; private set; }
+
+	public ObservableProperty<int> offlineDays { get; private set; }
+
+	public ObservableProperty<bool> claimable { get; private set; }
+
+	public CheckInManager.DailyRewards checkInRewards
+	{
+		get
+		{
+			// checkInDays is 1-based, so day 1 maps to dailyRewards[0].
+			return this.dailyRewards[this.checkInDays.Value - 1];
+		}
+	}
+
+	protected override void Initialize()
+	{
+		base.Initialize();
+		this.checkInDate = new DateTimePersistentProperty("CheckInDate", DateTime.MinValue, false);
+		this.checkInDays = new IntPersistentProperty("CheckInDays", 0, false);
+		this.offlineDays = new ObservableProperty<int>(0, string.Empty, false);
+		this.claimable = new ObservableProperty<bool>(false, string.Empty, false);
+		for (int i = 0; i < this.dailyRewards.Length; i++)
+		{
+			// Keys are 1-based: ClaimedDailyRewards1, ClaimedDailyRewards2, and so on. Any flag
+			// change recomputes claimable.
+			this.dailyRewards[i].claimed = new BoolPersistentProperty("ClaimedDailyRewards" + (i + 1), false, false);
+			this.dailyRewards[i].claimed.AddObserver(new UnityAction<bool>(this.UpdateClaimable));
+		}
+		ObservableProperty<bool>.Register("DailyRewardsClaimable", this.claimable);
+		this.UpdateCheckInDate(BaseManager<OfflineTimeManager>.instance.onlineTime.Value);
+		// Remove before adding, so this observer is never registered twice.
+		BaseManager<OfflineTimeManager>.instance.onlineTime.RemoveObserver(new UnityAction<DateTime>(this.UpdateCheckInDate));
+		BaseManager<OfflineTimeManager>.instance.onlineTime.AddObserver(new UnityAction<DateTime>(this.UpdateCheckInDate));
+	}
+
+	/// <summary>
+	/// offlineDays counts whole days since the stored midnight. For example, stored Monday 00:00
+	/// and now Tuesday 15:00 gives 1.5, floored to 1.
+	/// </summary>
+	private void UpdateCheckInDate(DateTime dateTime)
+	{
+		this.offlineDays.Value = Convert.ToInt32(Math.Floor((dateTime - this.checkInDate.Value).TotalDays));
+		this.checkInDate.Value = dateTime.Date;
+		int num = this.checkInDays.Value;
+		// The day advances only after exactly one day away, or after any longer gap when
+		// accumulative. Otherwise it restarts at 1.
+		if (this.offlineDays.Value != 1 && (this.offlineDays.Value <= 1 || !this.accumulative))
+		{
+			num = 1;
+		}
+		else if (++num > this.dailyRewards.Length)
+		{
+			num = 1;
+			this.ResetClaimed();
+		}
+		this.checkInDays.Value = num;
+		this.claimable.Value = this.CheckClaimable();
+	}
+
+	private void ResetClaimed()
+	{
+		for (int i = 0; i < this.dailyRewards.Length; i++)
+		{
+			this.dailyRewards[i].claimed.Value = false;
+		}
+	}
+
+	/// <summary>
+	/// Any unclaimed reward up to and including today makes check-in claimable, so earlier
+	/// unclaimed days stay open.
+	/// </summary>
+	private bool CheckClaimable()
+	{
+		for (int i = 0; i < this.checkInDays.Value; i++)
+		{
+			if (!this.dailyRewards[i].claimed.Value)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	private void UpdateClaimable(bool value)
+	{
+		this.claimable.Value = this.CheckClaimable();
+	}
+
+	public bool accumulative;
+
+	public CheckInManager.DailyRewards[] dailyRewards;
+
+	public bool autoClaim = true;
+
+	[Serializable]
+	public class DailyRewards
+	{
+		public BoolPersistentProperty claimed { get; set; }
+
+		/// <summary>
+		/// Rewards are granted and the day is marked claimed only in the panel's callback.
+		/// </summary>
+		public void Claim()
+		{
+			RewardPanel.Open(new Action(this.OnClaimed), this.rewards);
+		}
+
+		private void OnClaimed()
+		{
+			foreach (ClaimableReward claimableReward in this.rewards)
+			{
+				claimableReward.Claim("CheckIn");
+			}
+			this.claimed.Value = true;
+		}
+
+		public Sprite cover;
+
+		public ClaimableReward[] rewards;
+	}
+}

@@ -1,0 +1,62 @@
+using System;
+
+public class EzEaseElastic {
+    public static float In(float t, float b, float c, float d) {
+        // The endpoints are returned exactly, because the decaying sine does not land on b or b+c
+        // by itself.
+        if (t == 0) {
+            return b;
+        }
+        if ((t /= d) == 1) {
+            return b + c;
+        }
+        // The period is 0.3·d; a phase of a quarter period aligns the sine. 6.2831853… is 2π.
+        float num = d * 0.3f;
+        float num2 = num / 4f;
+        return (float) - (c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin(((t * d) - num2) * 6.2831853071795862 / num)) + b;
+    }
+
+    public static float Out(float t, float b, float c, float d) {
+        if (t == 0f) {
+            return b;
+        }
+        if ((t /= d) == 1f) {
+            return b + c;
+        }
+        float num = d * 0.3f;
+        float num2 = num / 4f;
+        return (float) ((c * Math.Pow(2, -10f * t) * Math.Sin(((t * d) - num2) * 6.2831853071795862 / num)) + c + b);
+    }
+
+    public static float InOut(float t, float b, float c, float d) {
+        if (t == 0f) {
+            return b;
+        }
+        if ((t /= d / 2f) == 2f) {
+            return b + c;
+        }
+        // InOut uses a longer period, 0.45·d.
+        float num = d * 0.45000002f;
+        float num2 = c;
+        float num3 = num / 4f;
+        if (t < 1f) {
+            return -0.5f * (float)(num2 * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin(((t * d) - num3) * 6.2831853071795862 / num)) + b;
+        }
+        return (float)(((num2 * Math.Pow(2, -10f * (t -= 1f))
+                        * Math.Sin(((t * d) - num3) * 6.2831853071795862 / num) * 0.5) + c) + b);
+    }
+
+    /// <summary>
+    /// Punch ignores b and returns 0 at both ends. In between it oscillates around 0 with an
+    /// amplitude that starts at c and decays, so it acts as an offset, not a transition.
+    /// </summary>
+    public static float Punch(float t, float b, float c, float d) {
+        if (t == 0) {
+            return 0;
+        }
+        if ((t /= d) == 1) {
+            return 0;
+        }
+        return (float)(c * Math.Pow(2, (-10 * t)) * Math.Sin(t * Math.PI * 2 / (0.3)));
+    }
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class ObjectivePackItem : MonoBehaviour
+{
+    public Transform objectiveItemParent;
+    public GameObject objectiveItemPrefab;
+
+    public virtual void Load(params ObjectiveDatum[] objectives)
+    {
+        Transform parent = (objectiveItemParent != null) ? objectiveItemParent : this.transform;
+        GameObject prefab = (objectiveItemPrefab != null) ? objectiveItemPrefab : parent.GetChild(0).gameObject;
+
+        for (int i = 0; i < objectives.Length; i++)
+        {
+            if (i < parent.childCount)
+            {
+                ObjectiveItem objectiveItem = parent.GetChild(i).GetComponent<ObjectiveItem>();
+                if (objectiveItem != null)
+                {
+                    objectiveItem.name = (i + 1).ToString();
+                    objectiveItem.Load(objectives[i]);
+                }
+            }
+            else
+            {
+                ObjectiveItem objectiveItem = Instantiate(prefab).GetComponent<ObjectiveItem>();
+                if (objectiveItem != null)
+                {
+                    objectiveItem.name = (i + 1).ToString();
+                    objectiveItem.transform.SetParent(parent, false);
+                    objectiveItem.Load(objectives[i]);
+                }
+            }
+        }
+    }
+
+    public virtual void Unload()
+    {
+        Transform parent = (objectiveItemParent != null) ? objectiveItemParent : this.transform;
+
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            ObjectiveItem objectiveItem = parent.GetChild(i).GetComponent<ObjectiveItem>();
+            if (objectiveItem != null)
+            {
+                objectiveItem.Unload();
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using DG.Tweening.Core;
+using DG.Tweening.Plugins.Core;
+using DG.Tweening.Core.Enums;
+using DG.Tweening.Plugins;
+using DG.Tweening.Plugins.Options;
+
+public class TestHealButton : SimpleButton
+{
+    public HealthBar healthBar;
+
+    public float recover = 15f;
+
+    public override void OnClick()
+    {
+        healthBar.Heal(recover);
+    }
+}
