@@ -10,7 +10,7 @@ public class AnimalPool : EzPool<Animal, AnimalPool>
 
     private void Start()
     {
-        BaseManager<BuffManager>.instance.GetBuffEffect((int) BuffType.Dog).AddObserver(OnDogBuffChange);
+        BaseManager<BuffManager>.instance.GetBuffEffect(BuffManager.dogBuff).AddObserver(OnDogBuffChange);
     }
 
     private void Update()

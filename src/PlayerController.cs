@@ -27,8 +27,8 @@ public class PlayerController : Singleton<PlayerController>
 
     private void Start()
     {
-        BuffManager.instance.GetBuffEffect(Buffs.GameSpeedBuff).AddObserver(OnGameSpeedBuffChange);
-        OnGameSpeedBuffChange(BuffManager.instance.GetBuffEffect(Buffs.GameSpeedBuff).Value);
+        BuffManager.instance.GetBuffEffect(BuffManager.gameSpeedBuff).AddObserver(OnGameSpeedBuffChange);
+        OnGameSpeedBuffChange(BuffManager.instance.GetBuffEffect(BuffManager.gameSpeedBuff).Value);
         AudioManager.instance.PlayMusic();
         FB.LogAppEvent("HelloWorld");
     }

@@ -6,8 +6,8 @@ public class RobotAnimController : Singleton<RobotAnimController>
 
     void Start()
     {
-        BuffManager.instance.GetBuffEffect(Buffs.RobotBuff).AddObserver(OnDogBuffEffectChange);
-        OnDogBuffEffectChange(BuffManager.instance.GetBuffEffect(Buffs.RobotBuff).Value);
+        BuffManager.instance.GetBuffEffect(BuffManager.dogBuff).AddObserver(OnDogBuffEffectChange);
+        OnDogBuffEffectChange(BuffManager.instance.GetBuffEffect(BuffManager.dogBuff).Value);
     }
 
     void OnDogBuffEffectChange(float value)

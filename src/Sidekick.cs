@@ -15,6 +15,6 @@ public class Sidekick : MonoBehaviour {
 
 		// The target velocity grows with distance, so far sidekicks close in faster; Lerp smooths
 		// the change.
-		body.velocity = Vector3Extension.Lerp(body.velocity, direction * moveSpeed, Time.fixedDeltaTime * 1f);
+		body.velocity = Vector3.Lerp(body.velocity, direction * moveSpeed, Time.fixedDeltaTime * 1f);
     }
 }

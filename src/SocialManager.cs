@@ -59,6 +59,7 @@ public class SocialManager : BaseManager<SocialManager>
 
     public void Authenticate(Action onSuccess, Action onFailed = null)
     {
+        Social.localUser.Authenticate(success => (success ? onSuccess : onFailed)?.Invoke());
     }
 
     public void UpdatePlayerInfo()
@@ -108,10 +109,13 @@ public class SocialManager : BaseManager<SocialManager>
 
     public void ShowLeaderboards()
     {
+        Social.ShowLeaderboardUI();
     }
     public bool ReportLeaderboard(string name, long value)
     {
-        return false;
+        if (!Social.localUser.authenticated || !leaderboardIds.ContainsKey(name)) return false;
+        Social.ReportScore(value, leaderboardIds[name], null);
+        return true;
     }
 
     public bool ReportScore(long score)
@@ -122,11 +126,14 @@ public class SocialManager : BaseManager<SocialManager>
 
     public void ShowAchievements()
     {
+        Social.ShowAchievementsUI();
     }
 
     public bool ReportAchievement<T>(string name, T value)
     {
-        return false;
+        if (!Social.localUser.authenticated || achievements == null || !achievements.ContainsKey(name) || !achievementIds.ContainsKey(name)) return false;
+        Social.ReportProgress(achievementIds[name], Math.Min(100, Convert.ToDouble(value) / achievements[name].target * 100), null);
+        return true;
     }
 
     public void Share()

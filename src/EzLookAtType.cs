@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a target moving along a path faces.
+/// </summary>
+public enum EzLookAtType
+{
+    None,
+    TargetTransform
+}

@@ -1,0 +1,152 @@
+// Stand-in for Unity's UnityEngine.Input, Touch, TouchPhase and KeyCode (plain C# replacement, not Unity): the state the host sets.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+
+        public Vector2 position { get; set; }
+
+        public Vector2 deltaPosition { get; set; }
+
+        public float deltaTime { get; set; }
+
+        public int tapCount { get; set; }
+
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        RightShift = 303, LeftShift, RightControl, LeftControl,
+        Mouse0 = 323, Mouse1, Mouse2
+    }
+
+    public static class Input
+    {
+        static Touch[] touchList = new Touch[0];
+        static Touch[] pendingTouches;
+        static Vector3 pendingMouse;
+        static bool pendingHeld, held, wasHeld;
+        static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
+
+        public static Vector3 mousePosition { get; private set; }
+
+        public static int touchCount { get { return touchList.Length; } }
+
+        public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
+
+        public static Touch GetTouch(int index)
+        {
+            return touchList[index];
+        }
+
+        // Only the left button (0) is driven by the host; a touch drives it too, as on a phone.
+        public static bool GetMouseButton(int button) { return button == 0 && held; }
+
+        public static bool GetMouseButtonDown(int button) { return button == 0 && held && !wasHeld; }
+
+        public static bool GetMouseButtonUp(int button) { return button == 0 && !held && wasHeld; }
+
+        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+
+        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
+
+        public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && lastKeys.Contains(key); }
+
+        internal static void SetTouches(Touch[] value)
+        {
+            pendingTouches = value;
+            if (value.Length > 0)
+            {
+                pendingMouse = value[0].position;
+                pendingHeld = value[0].phase != TouchPhase.Ended && value[0].phase != TouchPhase.Canceled;
+            }
+            else
+            {
+                pendingHeld = false;
+            }
+        }
+
+        internal static void SetMouse(Vector3 position, bool down)
+        {
+            pendingMouse = position;
+            pendingHeld = down;
+        }
+
+        internal static void SetKey(KeyCode key, bool down)
+        {
+            if (down)
+            {
+                pendingKeys.Add(key);
+            }
+            else
+            {
+                pendingKeys.Remove(key);
+            }
+        }
+
+        // The frame's input: what the host set, or else last frame's touches moved on (Began to Stationary, Ended ones gone).
+        internal static void NextFrame()
+        {
+            if (pendingTouches != null)
+            {
+                touchList = pendingTouches;
+                pendingTouches = null;
+            }
+            else
+            {
+                var next = new List<Touch>();
+                foreach (Touch t in touchList)
+                {
+                    if (t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
+                    {
+                        Touch moved = t;
+                        moved.phase = TouchPhase.Stationary;
+                        moved.deltaPosition = Vector2.zero;
+                        next.Add(moved);
+                    }
+                }
+                touchList = next.ToArray();
+            }
+            wasHeld = held;
+            held = pendingHeld;
+            mousePosition = pendingMouse;
+            lastKeys.Clear();
+            lastKeys.UnionWith(keys);
+            keys.Clear();
+            keys.UnionWith(pendingKeys);
+        }
+
+        internal static void Reset()
+        {
+            touchList = new Touch[0];
+            pendingTouches = null;
+            pendingMouse = mousePosition = Vector3.zero;
+            pendingHeld = held = wasHeld = false;
+            pendingKeys.Clear();
+            keys.Clear();
+            lastKeys.Clear();
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for Unity's UnityEngine.MaterialPropertyBlock (plain C# replacement, not Unity).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    // Per-renderer values that override the material's, kept by property name.
+    public sealed class MaterialPropertyBlock
+    {
+        internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        public bool isEmpty { get { return values.Count == 0; } }
+
+        public void SetFloat(string name, float value) { values[name] = value; }
+        public void SetColor(string name, Color value) { values[name] = value; }
+
+        public float GetFloat(string name)
+        {
+            object value;
+            return values.TryGetValue(name, out value) && value is float f ? f : 0f;
+        }
+
+        public Color GetColor(string name)
+        {
+            object value;
+            return values.TryGetValue(name, out value) && value is Color c ? c : new Color(0f, 0f, 0f, 0f);
+        }
+
+        public void Clear()
+        {
+            values.Clear();
+        }
+    }
+}

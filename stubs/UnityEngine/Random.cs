@@ -1,0 +1,40 @@
+// Stand-in for Unity's UnityEngine.Random (plain C# replacement, not Unity).
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random generator = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            generator = new System.Random(seed);
+        }
+
+        // In [0, 1], both ends included as in Unity.
+        public static float value
+        {
+            get { return (float)(generator.Next(0, 16777217) / 16777216.0); }
+        }
+
+        public static float Range(float min, float max)
+        {
+            return min + (max - min) * value;
+        }
+
+        // max is excluded; when max <= min the result is min.
+        public static int Range(int min, int max)
+        {
+            return max <= min ? min : generator.Next(min, max);
+        }
+
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                float angle = value * Mathf.PI * 2f;
+                float radius = Mathf.Sqrt(value);
+                return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for Unity's UnityEngine.Rigidbody (plain C# replacement, not Unity).
+namespace UnityEngine
+{
+    // Plain motion: each fixed step moves the transform by velocity (PhysicsWorld); no gravity or solver.
+    public sealed class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public float mass = 1f;
+        public bool isKinematic;
+
+        // ForceMode.Force: the force acts over one fixed step.
+        public void AddForce(Vector3 force)
+        {
+            velocity += force / mass * Time.fixedDeltaTime;
+        }
+
+        // A sleeping body is at rest until something gives it a velocity.
+        public void Sleep()
+        {
+            velocity = Vector3.zero;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for Unity's UnityEngine.SocialPlatforms user API (plain C# replacement, not Unity; no sign-in service).
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IUserProfile
+    {
+        string userName { get; }
+        string id { get; }
+        Texture2D image { get; }
+    }
+
+    public interface ILocalUser : IUserProfile
+    {
+        void Authenticate(Action<bool> callback);
+        void Authenticate(Action<bool, string> callback);
+        bool authenticated { get; }
+    }
+
+    /// <summary>The player on this machine: signing in always succeeds and names them after the OS account.</summary>
+    internal class LocalUser : ILocalUser
+    {
+        private bool m_Authenticated;
+        private Texture2D m_Image;
+
+        public string userName
+        {
+            get { return m_Authenticated ? Environment.UserName : string.Empty; }
+        }
+
+        public string id
+        {
+            get { return m_Authenticated ? "local:" + Environment.UserName : "0"; }
+        }
+
+        /// <summary>A blank avatar placeholder.</summary>
+        public Texture2D image
+        {
+            get { return m_Authenticated ? (m_Image ?? (m_Image = new Texture2D(64, 64))) : null; }
+        }
+
+        public bool authenticated
+        {
+            get { return m_Authenticated; }
+        }
+
+        public void Authenticate(Action<bool> callback)
+        {
+            Authenticate((success, error) => callback?.Invoke(success));
+        }
+
+        public void Authenticate(Action<bool, string> callback)
+        {
+            m_Authenticated = true;
+            Debug.Log("Social: local user " + userName + " signed in");
+            callback?.Invoke(true, null);
+        }
+    }
+}
