@@ -73,6 +73,25 @@ public class ScrollList : MonoBehaviour {
         eventTrigger.BindEvent(EventTriggerType.EndDrag, EndDrag);
     }
 
+    protected virtual void Awake() {
+        scrollRect = GetComponent<ScrollRect>();
+        rectTransform = scrollRect.content;
+        sizeFitter = content.GetComponent<ContentSizeFitter>();
+        contentLayoutGroup = content.GetComponent<LayoutGroup>();
+        item = (RectTransform)itemPrefab.transform;
+        GridLayoutGroup grid = contentLayoutGroup as GridLayoutGroup;
+        if (grid != null) {
+            itemSize = grid.cellSize;
+            itemSpacing = grid.spacing;
+            constraintCount = grid.constraintCount;
+        } else {
+            itemSize = item.sizeDelta;
+            itemSpacing = Vector2.one * ((HorizontalOrVerticalLayoutGroup)contentLayoutGroup).spacing;
+        }
+        itemOffset = itemSize + itemSpacing;
+        BindDragEvents();
+    }
+
     protected virtual void Start() {
         viewportSize = scrollRect.viewport.rect.size;
         if (scrollRect.horizontal && scrollRect.vertical) {
@@ -417,7 +436,7 @@ public class ScrollList : MonoBehaviour {
         if (item == null) return;
 
         if (scrollRect.horizontal) {
-            float distance = contentLayoutGroup.padding.left - item.anchoredPosition.x + item.sizeDelta.x / 2;
+            float distance = contentLayoutGroup.padding.right - item.anchoredPosition.x + item.sizeDelta.x / 2;
             if (speed > 0) {
                 rectTransform.anchoredPosition = Vector2.Lerp(rectTransform.anchoredPosition, rectTransform.anchoredPosition.NewX(distance), Time.deltaTime * speed);
             } else {

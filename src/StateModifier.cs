@@ -26,10 +26,10 @@ public class StateModifier : IComparer<StateModifier>
     }
 
     /// <summary>
-    /// Orders 0 and 2 give 2, so sorting puts higher orders first.
+    /// Orders 0 and 2 give -2, so sorting puts lower orders first.
     /// </summary>
     public int Compare(StateModifier x, StateModifier y)
     {
-        return y.order - x.order;
+        return x.order - y.order;
     }
 }

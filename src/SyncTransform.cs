@@ -26,8 +26,6 @@ public class SyncTransform : MonoBehaviour
     {
         if (syncPosition) transform.position = source.position;
         if (syncRotation) transform.rotation = source.rotation;
-        // This object's lossyScale is read before the assignment, so the result depends on its
-        // scale at call time.
-        if (syncScale) transform.localScale = source.localScale.Multiple(source.lossyScale).Divide(transform.lossyScale);
+        if (syncScale) transform.localScale = transform.localScale.Multiple(source.lossyScale).Divide(transform.lossyScale);
     }
 }

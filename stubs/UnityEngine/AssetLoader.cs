@@ -231,7 +231,17 @@ namespace UnityEngine
 
         static Object ReadJsonAsset(string file, Type type)
         {
-            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), jsonOptions))
+            JsonDocument doc;
+            try
+            {
+                doc = JsonDocument.Parse(File.ReadAllText(file), jsonOptions);
+            }
+            catch (JsonException e)
+            {
+                Debug.LogError("Asset " + file + ": " + e.Message);
+                return null;
+            }
+            using (doc)
             {
                 JsonElement root = doc.RootElement;
                 if (root.ValueKind != JsonValueKind.Object)
@@ -617,7 +627,14 @@ namespace UnityEngine
                 {
                     throw new FormatException("{\"ref\"} is only allowed inside a prefab");
                 }
-                GameObject go = FindPath(ctx.root, r.GetString());
+                // "path:Type" or a "type" key picks that component, for fields typed Object or a base type.
+                string[] parts = r.GetString().Split(':');
+                string typeName = parts.Length > 1 ? parts[1] : v.TryGetProperty("type", out JsonElement tn) ? tn.GetString() : null;
+                if (typeName != null)
+                {
+                    t = FindType(typeName, typeof(Component));
+                }
+                GameObject go = FindPath(ctx.root, parts[0]);
                 object found = go == null ? null : t.IsAssignableFrom(typeof(GameObject)) ? go
                     : typeof(Component).IsAssignableFrom(t) ? go.GetComponent(t) : null;
                 if (found == null)

@@ -55,6 +55,8 @@ namespace UnityEngine
         /// LateUpdate, OnGUI, end-of-frame coroutines, then destroys and scene loads.</summary>
         public static void Step(float deltaTime = 1f / 60f)
         {
+            // Destroys asked for between frames are done first, as they would be at the end of the frame that asked.
+            DestroyDue();
             Time.Advance(Math.Max(0f, deltaTime));
             Input.NextFrame();
             inStep = true;
@@ -85,12 +87,7 @@ namespace UnityEngine
                 GUIState.EndFrame();
                 atEndOfFrame = true;
                 Scheduler.Tick(true);
-                List<KeyValuePair<Object, float>> due = pendingDestroys.FindAll(p => p.Value <= Time.time);
-                pendingDestroys.RemoveAll(p => p.Value <= Time.time);
-                foreach (KeyValuePair<Object, float> p in due)
-                {
-                    Object.DestroyNow(p.Key);
-                }
+                DestroyDue();
                 SceneManager.EndOfFrame();
                 objects.RemoveAll(g => g.destroyed);
                 components.RemoveAll(c => !c.IsAlive);
@@ -106,6 +103,16 @@ namespace UnityEngine
             for (int i = (int)Math.Ceiling(seconds / deltaTime - 1e-4); i > 0; i--)
             {
                 Step(deltaTime);
+            }
+        }
+
+        static void DestroyDue()
+        {
+            List<KeyValuePair<Object, float>> due = pendingDestroys.FindAll(p => p.Value <= Time.time);
+            pendingDestroys.RemoveAll(p => p.Value <= Time.time);
+            foreach (KeyValuePair<Object, float> p in due)
+            {
+                Object.DestroyNow(p.Key);
             }
         }
 

@@ -18,41 +18,64 @@ namespace UnityEngine.Events
         public string methodName;
         public string argument;
 
+        /// <summary>
+        /// With an argument, the one-parameter method gets it converted; without one (null or empty, as a serialized
+        /// string stays), a parameterless method runs, else one that takes the event's own arguments.
+        /// </summary>
         internal void Invoke(object[] eventArgs)
         {
             if (target == null || string.IsNullOrEmpty(methodName))
             {
                 return;
             }
+            bool constant = !string.IsNullOrEmpty(argument);
+            MethodInfo method = Find(m => constant ? m.GetParameters().Length == 1 : m.GetParameters().Length == 0)
+                ?? (constant ? null : Find(m => Accepts(m.GetParameters(), eventArgs)));
+            if (method == null)
+            {
+                Debug.LogError("UnityEvent: no method " + methodName + " on " + target.GetType().Name);
+                return;
+            }
+            if (constant)
+            {
+                method.Invoke(target, new[] { Convert(argument, method.GetParameters()[0].ParameterType) });
+            }
+            else
+            {
+                method.Invoke(target, method.GetParameters().Length == 0 ? null : eventArgs);
+            }
+        }
+
+        MethodInfo Find(Func<MethodInfo, bool> match)
+        {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             for (Type type = target.GetType(); type != null; type = type.BaseType)
             {
                 foreach (MethodInfo method in type.GetMethods(flags | BindingFlags.DeclaredOnly))
                 {
-                    if (method.Name != methodName)
+                    if (method.Name == methodName && match(method))
                     {
-                        continue;
-                    }
-                    ParameterInfo[] parameters = method.GetParameters();
-                    if (parameters.Length == 0 && argument == null)
-                    {
-                        method.Invoke(target, null);
-                        return;
-                    }
-                    if (parameters.Length == 1 && argument != null)
-                    {
-                        method.Invoke(target, new[] { Convert(argument, parameters[0].ParameterType) });
-                        return;
-                    }
-                    if (parameters.Length == eventArgs.Length && parameters.Length > 0 && argument == null
-                        && (eventArgs[0] == null || parameters[0].ParameterType.IsInstanceOfType(eventArgs[0])))
-                    {
-                        method.Invoke(target, eventArgs);
-                        return;
+                        return method;
                     }
                 }
             }
-            Debug.LogError("UnityEvent: no method " + methodName + " on " + target.GetType().Name);
+            return null;
+        }
+
+        static bool Accepts(ParameterInfo[] parameters, object[] args)
+        {
+            if (parameters.Length != args.Length || args.Length == 0)
+            {
+                return false;
+            }
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] != null && !parameters[i].ParameterType.IsInstanceOfType(args[i]))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         static object Convert(string value, Type type)

@@ -4,9 +4,14 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     /// <summary>Base of the interactive controls: interactable, and the CanvasGroups above may turn interaction off.</summary>
-    public class Selectable : UIBehaviour
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         [SerializeField] private bool m_Interactable = true;
+
+        // A control takes the press itself, so a handler on a parent (a ScrollRect's EventTrigger) does not steal the click.
+        public virtual void OnPointerDown(PointerEventData eventData) { }
+
+        public virtual void OnPointerUp(PointerEventData eventData) { }
 
         public bool interactable
         {
