@@ -34,7 +34,7 @@ public class BigNumberText : Text
     private void Show(double value)
     {
         this.value = value;
-        text = Digit.Format(value);
+        text = Digit.Format(value, 3);
     }
 
     private void Update()

@@ -282,9 +282,9 @@ public class ScrollList : MonoBehaviour {
         if (!dragged) return;
 
         if (scrollRect.horizontal) {
-            if ((rectTransform.anchoredPosition.x - lastPosition.x) * direction.x > 0) {
+            if ((rectTransform.anchoredPosition.x - lastPosition.x) * direction.x < 0) {
                 state = State.Forward;
-            } else if ((rectTransform.anchoredPosition.x - lastPosition.x) * direction.x < 0) {
+            } else if ((rectTransform.anchoredPosition.x - lastPosition.x) * direction.x > 0) {
                 state = State.Backward;
             } else {
                 state = State.Idle;

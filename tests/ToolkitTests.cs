@@ -153,6 +153,18 @@ public class ToolkitTests
     }
 
     [Fact]
+    public void Tween_WithZeroDurationJumpsToItsEnd()
+    {
+        Host.Start();
+        var go = new GameObject("Target");
+        bool completed = false;
+        EzTweenManager.To(go.transform, 0f, new EzTweenConfig().Position(new Vector3(1f, 2f, 3f))).OnComplete(t => completed = true);
+        UnityHost.Run(0.05f);
+        AssertNear(new Vector3(1f, 2f, 3f), go.transform.position);
+        Assert.True(completed);
+    }
+
+    [Fact]
     public void Tweenables_ReachTheEndFromTheirDiff()
     {
         Assert.Equal(2, new IntTweenable().Lerp(0, new IntTweenable().Diff(0, 5), 0.5f));

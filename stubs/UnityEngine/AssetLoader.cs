@@ -471,6 +471,13 @@ namespace UnityEngine
                         return;
                     }
                 }
+                // Unity's own name of a serialized value, such as m_PersistentCalls for persistentCalls.
+                string unityName = name.StartsWith("m_") ? null : "m_" + char.ToUpperInvariant(name[0]) + name.Substring(1);
+                if (ctx.asset && unityName != null && Serialization.GetSerializedFields(type).Any(f => f.Name == unityName))
+                {
+                    SetMember(target, unityName, value, ctx);
+                    return;
+                }
                 if (ctx.asset)
                 {
                     Debug.LogWarning("Asset " + ctx.file + ": " + type.Name + " has no field " + name);
@@ -632,7 +639,7 @@ namespace UnityEngine
                 string typeName = parts.Length > 1 ? parts[1] : v.TryGetProperty("type", out JsonElement tn) ? tn.GetString() : null;
                 if (typeName != null)
                 {
-                    t = FindType(typeName, typeof(Component));
+                    t = FindType(typeName, typeof(Component)) ?? throw new FormatException("no component type " + typeName);
                 }
                 GameObject go = FindPath(ctx.root, parts[0]);
                 object found = go == null ? null : t.IsAssignableFrom(typeof(GameObject)) ? go
@@ -677,24 +684,26 @@ namespace UnityEngine
         /// (global-namespace types first on a simple name).</summary>
         internal static Type FindType(string name, Type baseType)
         {
-            for (int attempt = 0; attempt < 2; attempt++)
+            Type type = typeIndex == null ? null : Lookup(name, baseType);
+            if (type == null && (typeIndex == null || indexedAssemblies != AppDomain.CurrentDomain.GetAssemblies().Length))
             {
-                if (typeIndex == null || indexedAssemblies != AppDomain.CurrentDomain.GetAssemblies().Length)
-                {
-                    BuildTypeIndex();
-                }
-                if (typeIndex.TryGetValue(name, out List<Type> found))
-                {
-                    Type type = found.Where(baseType.IsAssignableFrom)
-                        .OrderBy(x => x.FullName.Replace('+', '.') == name ? 0 : x.Namespace == null ? 1 : 2).FirstOrDefault();
-                    if (type != null)
-                    {
-                        return type;
-                    }
-                }
-                LoadReferencedAssemblies();
+                BuildTypeIndex();
+                type = Lookup(name, baseType);
             }
-            return null;
+            if (type == null)
+            {
+                LoadReferencedAssemblies();
+                BuildTypeIndex();
+                type = Lookup(name, baseType);
+            }
+            return type;
+        }
+
+        static Type Lookup(string name, Type baseType)
+        {
+            return typeIndex.TryGetValue(name, out List<Type> found)
+                ? found.Where(baseType.IsAssignableFrom).OrderBy(x => x.FullName.Replace('+', '.') == name ? 0 : x.Namespace == null ? 1 : 2).FirstOrDefault()
+                : null;
         }
 
         static void BuildTypeIndex()

@@ -17,12 +17,6 @@ namespace UnityEngine
             get { return Box2D(Vector2.zero); }
         }
 
-        public bool OverlapPoint(Vector2 point)
-        {
-            Bounds b = bounds;
-            return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
-        }
-
         internal Bounds Box2D(Vector2 size)
         {
             Bounds b = Collider.WorldBox(transform, offset, new Vector3(size.x, size.y, 0f));

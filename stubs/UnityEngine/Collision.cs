@@ -7,7 +7,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Rigidbody rigidbody { get; internal set; }
 
-        public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider.transform; } }
         public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
     }
 }

@@ -30,12 +30,6 @@ namespace UnityEngine
             return -1;
         }
 
-        public static string LayerToName(int layer)
-        {
-            string name;
-            return Names.TryGetValue(layer, out name) ? name : string.Empty;
-        }
-
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

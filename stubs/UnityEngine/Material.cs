@@ -30,16 +30,10 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
         public Vector2 mainTextureOffset
         {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
+            get { return Get("_MainTex_ST.offset", Vector2.zero); }
+            set { values["_MainTex_ST.offset"] = value; }
         }
 
         public bool HasProperty(string name)
@@ -47,14 +41,25 @@ namespace UnityEngine
             return values.ContainsKey(name);
         }
 
-        public void SetFloat(string name, float value) { values[name] = value; }
-        public float GetFloat(string name) { return Get(name, 0f); }
-        public void SetColor(string name, Color value) { values[name] = value; }
-        public Color GetColor(string name) { return Get(name, new Color(0f, 0f, 0f, 0f)); }
-        public void SetTexture(string name, Texture value) { values[name] = value; }
-        public Texture GetTexture(string name) { return Get<Texture>(name, null); }
-        public void SetTextureOffset(string name, Vector2 value) { values[name + "_ST.offset"] = value; }
-        public Vector2 GetTextureOffset(string name) { return Get(name + "_ST.offset", Vector2.zero); }
+        public void SetFloat(string name, float value)
+        {
+            values[name] = value;
+        }
+
+        public float GetFloat(string name)
+        {
+            return Get(name, 0f);
+        }
+
+        public void SetColor(string name, Color value)
+        {
+            values[name] = value;
+        }
+
+        public Color GetColor(string name)
+        {
+            return Get(name, new Color(0f, 0f, 0f, 0f));
+        }
 
         private T Get<T>(string name, T fallback)
         {

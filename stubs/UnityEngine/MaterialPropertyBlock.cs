@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-        public bool isEmpty { get { return values.Count == 0; } }
-
         public void SetFloat(string name, float value) { values[name] = value; }
         public void SetColor(string name, Color value) { values[name] = value; }
 
@@ -17,17 +15,6 @@ namespace UnityEngine
         {
             object value;
             return values.TryGetValue(name, out value) && value is float f ? f : 0f;
-        }
-
-        public Color GetColor(string name)
-        {
-            object value;
-            return values.TryGetValue(name, out value) && value is Color c ? c : new Color(0f, 0f, 0f, 0f);
-        }
-
-        public void Clear()
-        {
-            values.Clear();
         }
     }
 }

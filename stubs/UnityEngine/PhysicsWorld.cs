@@ -211,7 +211,7 @@ namespace UnityEngine
             }
             else if (flat)
             {
-                argument = new Collision2D { collider = (Collider2D)other.collider, otherCollider = (Collider2D)self.collider, rigidbody = (Rigidbody2D)other.body };
+                argument = new Collision2D { collider = (Collider2D)other.collider, rigidbody = (Rigidbody2D)other.body };
             }
             else
             {

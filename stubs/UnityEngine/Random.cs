@@ -3,22 +3,12 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random generator = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
+        private static readonly System.Random generator = new System.Random();
 
         // In [0, 1], both ends included as in Unity.
         public static float value
         {
             get { return (float)(generator.Next(0, 16777217) / 16777216.0); }
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (max - min) * value;
         }
 
         // max is excluded; when max <= min the result is min.

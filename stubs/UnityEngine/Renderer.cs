@@ -19,7 +19,7 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public Material sharedMaterial
+        private Material sharedMaterial
         {
             get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
             set
@@ -29,12 +29,6 @@ namespace UnityEngine
                 materials[0] = value;
                 m_Materials = materials;
             }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; }
         }
 
         // The first use gives this renderer its own copy of the shared material, as Unity does.

@@ -28,11 +28,6 @@ namespace UnityEngine
             return AssetLoader.LoadAll(path, typeof(T)).OfType<T>().ToArray();
         }
 
-        public static Object[] LoadAll(string path)
-        {
-            return AssetLoader.LoadAll(path, typeof(Object)).ToArray();
-        }
-
         public static ResourceRequest LoadAsync<T>(string path) where T : Object
         {
             var request = new ResourceRequest();

@@ -5,13 +5,12 @@ namespace UnityEngine
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
         public bool isKinematic;
 
-        // ForceMode.Force: the force acts over one fixed step.
+        // ForceMode.Force on a unit mass: the force acts over one fixed step.
         public void AddForce(Vector3 force)
         {
-            velocity += force / mass * Time.fixedDeltaTime;
+            velocity += force * Time.fixedDeltaTime;
         }
 
         // A sleeping body is at rest until something gives it a velocity.

@@ -14,12 +14,6 @@ namespace UnityEngine
             return so;
         }
 
-        public static ScriptableObject CreateInstance(string className)
-        {
-            Type type = AssetLoader.FindType(className, typeof(ScriptableObject));
-            return type == null ? null : CreateInstance(type);
-        }
-
         public static T CreateInstance<T>() where T : ScriptableObject
         {
             return (T)CreateInstance(typeof(T));

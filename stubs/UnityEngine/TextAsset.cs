@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.TextAsset (plain C# replacement, not Unity): the text of a file under Resources.
-using System.Text;
-
 namespace UnityEngine
 {
     public class TextAsset : Object
@@ -17,8 +15,6 @@ namespace UnityEngine
         }
 
         public string text { get { return content; } }
-
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(content); } }
 
         public override string ToString()
         {

@@ -27,9 +27,11 @@ namespace UnityEngine
             if (clickHandler != null && clickHandler == data.pointerPress)
             {
                 data.clickCount = 1;
-                ExecuteEvents.Execute(clickHandler, data, ExecuteEvents.pointerClickHandler);
+                // Whether the control takes the tap is decided before the click, which may disable or hide it.
                 Selectable selectable = clickHandler.GetComponent<Selectable>();
-                return selectable == null || (selectable.IsActive() && selectable.IsInteractable());
+                bool taken = selectable == null || (selectable.IsActive() && selectable.IsInteractable());
+                ExecuteEvents.Execute(clickHandler, data, ExecuteEvents.pointerClickHandler);
+                return taken;
             }
             return data.pointerPress != null;
         }

@@ -5,7 +5,6 @@ namespace UnityEngine.AI
     public sealed class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float stoppingDistance;
 
         private bool hasDestination;
         private Vector3 target;
@@ -14,19 +13,11 @@ namespace UnityEngine.AI
         public Vector3 destination
         {
             get { return hasDestination ? target : transform.position; }
-            set { SetDestination(value); }
-        }
-
-        public float remainingDistance
-        {
-            get { return hasDestination ? Vector3.Distance(transform.position, target) : 0f; }
-        }
-
-        public bool SetDestination(Vector3 target)
-        {
-            this.target = target;
-            hasDestination = true;
-            return true;
+            set
+            {
+                target = value;
+                hasDestination = true;
+            }
         }
 
         private void Update()
@@ -37,10 +28,6 @@ namespace UnityEngine.AI
             }
             Vector3 position = transform.position;
             Vector3 toTarget = target - position;
-            if (toTarget.magnitude <= stoppingDistance)
-            {
-                return;
-            }
             transform.position = Vector3.MoveTowards(position, target, speed * Time.deltaTime);
             Vector3 flat = new Vector3(toTarget.x, 0f, toTarget.z);
             if (flat.sqrMagnitude > 1e-8f)
