@@ -49,6 +49,7 @@ namespace UnityEngine
             Online = true;
             PhysicsWorld.Reset();
             GUIState.Reset();
+            AssetLoader.Clear();
         }
 
         /// <summary>One frame: time, input, Start, fixed steps and physics, mouse events, Update, coroutines and Invoke,
