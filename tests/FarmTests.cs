@@ -144,6 +144,7 @@ public class FarmTests
 
         Assert.Equal(wool, Global("WarehouseWoolAtMap0"), 6);
         Assert.False(sheep.gameObject.activeSelf);
+        Assert.True(InnerWarehouse.instance.transform.Find("Model").localScale.x > 1, "the warehouse bounces");
     }
 
     [Fact]
@@ -159,6 +160,21 @@ public class FarmTests
         UnityHost.Run(3f);
         Assert.False(attracted.gameObject.activeSelf);
         Assert.Equal(1, Global("WarehouseWoolAtMap0"), 6);
+    }
+
+    [Fact]
+    public void SheepWanderAtTheirLowSpeedAndTheBaffleTurnsThoseHeadingHome()
+    {
+        EmptyFarm();
+        var wanderer = SheepAt(new Vector3(0, 0, -5));
+        UnityHost.Run(3f);
+        Assert.Equal(1f, wanderer.GetComponent<Rigidbody>().velocity.magnitude, 2);
+        Assert.True(Vector3.Distance(wanderer.transform.position, new Vector3(0, 0, -5)) > 2f);
+
+        var homing = SheepAt(new Vector3(3, 0, 11));
+        homing.SetLayerAndGoToPosition("GoToWarehouse", new Vector3(10, 0, 11));
+        UnityHost.Run(0.2f);
+        Assert.True(homing.GetComponent<Rigidbody>().velocity.z > 1f, "turned north by the baffle");
     }
 
     [Fact]
@@ -443,9 +459,17 @@ public class FarmTests
         UnityHost.Run(1f);
         Assert.Equal("1.5K", Host.Find("FarmCanvas/Coins").GetComponent<Text>().text);
 
+        var wool = Camera.main.WorldToScreenPoint(InnerWarehouse.instance.GetWorldUiPosition());
+        Assert.Equal(wool.y, Host.Find("FarmCanvas/Wool").transform.position.y, 1);
+
+        // At 16:9 the safe area fills the layout and the top and bottom bars close up.
+        var layout = Host.Find("FarmCanvas/Layout").transform;
+        Assert.Equal(Vector2.one, ((RectTransform)layout.Find("SafeArea")).anchorMax);
+        Assert.Equal(0f, ((RectTransform)layout.Find("Bottom")).anchorMax.y);
         Host.Click("FarmCanvas/BottomSwitch/RewardTab");
         Assert.Null(GameObject.Find("FarmCanvas/SkillList"));
         Assert.NotNull(GameObject.Find("FarmCanvas/RewardList"));
+        Assert.Equal("BottomReward", layout.Find("Bottom").GetComponent<Image>().sprite.name);
     }
 
     [Fact]

@@ -50,6 +50,8 @@ namespace UnityEngine
             PhysicsWorld.Reset();
             GUIState.Reset();
             AssetLoader.Clear();
+            Social.Reset();
+            AndroidJavaObject.Reset();
         }
 
         /// <summary>One frame: time, input, Start, fixed steps and physics, mouse events, Update, coroutines and Invoke,

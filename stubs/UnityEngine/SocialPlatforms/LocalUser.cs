@@ -17,7 +17,7 @@ namespace UnityEngine.SocialPlatforms
         bool authenticated { get; }
     }
 
-    /// <summary>The player on this machine: signing in always succeeds and names them after the OS account.</summary>
+    /// <summary>The player on this machine: signing in succeeds when the network is reachable and names them after the OS account.</summary>
     internal class LocalUser : ILocalUser
     {
         private bool m_Authenticated;
@@ -51,9 +51,9 @@ namespace UnityEngine.SocialPlatforms
 
         public void Authenticate(Action<bool, string> callback)
         {
-            m_Authenticated = true;
-            Debug.Log("Social: local user " + userName + " signed in");
-            callback?.Invoke(true, null);
+            m_Authenticated = UnityHost.Online;
+            Debug.Log(m_Authenticated ? "Social: local user " + userName + " signed in" : "Social: sign-in failed, network not reachable");
+            callback?.Invoke(m_Authenticated, m_Authenticated ? null : "network not reachable");
         }
     }
 }
