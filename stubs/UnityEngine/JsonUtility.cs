@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.JsonUtility (plain C# replacement, not Unity): serialized fields to and from JSON,
+// Stand-in for Unity's UnityEngine.JsonUtility (plain C# replacement, not Unity): serialized fields to JSON,
 // with the values of the asset JSON form (vectors and colours as arrays, enums by name or number).
 using System;
 using System.Collections;
@@ -15,17 +15,12 @@ namespace UnityEngine
 
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
             if (obj == null)
             {
                 return "";
             }
             var stream = new MemoryStream();
-            var options = new JsonWriterOptions { Indented = prettyPrint, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+            var options = new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
             using (var writer = new Utf8JsonWriter(stream, options))
             {
                 if (IsPlain(obj.GetType()))
@@ -39,35 +34,6 @@ namespace UnityEngine
                 }
             }
             return System.Text.Encoding.UTF8.GetString(stream.ToArray());
-        }
-
-        public static T FromJson<T>(string json)
-        {
-            return (T)FromJson(json, typeof(T));
-        }
-
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json))
-            {
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
-            }
-            object obj = AssetLoader.New(type);
-            FromJsonOverwrite(json, obj);
-            return obj;
-        }
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json))
-            {
-                return;
-            }
-            using (JsonDocument doc = JsonDocument.Parse(json))
-            {
-                AssetLoader.SetFields(objectToOverwrite, doc.RootElement, new AssetLoader.Context());
-            }
-            Serialization.InitNullFields(objectToOverwrite, 0);
         }
 
         static bool IsPlain(Type t)
