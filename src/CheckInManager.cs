@@ -50,6 +50,8 @@ public class CheckInManager : BaseManager<CheckInManager>
 	private void UpdateCheckInDate(DateTime dateTime)
 	{
 		this.offlineDays.Value = Convert.ToInt32(Math.Floor((dateTime - this.checkInDate.Value).TotalDays));
+		// The same day keeps the day reached; only the first check-in starts at day 1.
+		if (this.offlineDays.Value == 0 && this.checkInDays.Value > 0) return;
 		this.checkInDate.Value = dateTime.Date;
 		int num = this.checkInDays.Value;
 		// The day advances only after exactly one day away, or after any longer gap when

@@ -171,8 +171,8 @@ public class LevelManager : BaseManager<LevelManager>
     public void UpdateCostOfLevel(int levelId, float cost)
     {
         string key = COST_OF_LEVEL + "_" + levelId;
-        if (cost < EzPrefs.GetFloat(key))
-            EzPrefs.SetFloat(key, cost);
+        if (cost < GetCostOfLevel(levelId))
+            EzPrefs.SetInt(key, Mathf.RoundToInt(cost));
     }
 
     //constants
