@@ -51,7 +51,11 @@ public class CheckInManager : BaseManager<CheckInManager>
 	{
 		this.offlineDays.Value = Convert.ToInt32(Math.Floor((dateTime - this.checkInDate.Value).TotalDays));
 		// The same day keeps the day reached; only the first check-in starts at day 1.
-		if (this.offlineDays.Value == 0 && this.checkInDays.Value > 0) return;
+		if (this.offlineDays.Value == 0 && this.checkInDays.Value > 0)
+		{
+			this.claimable.Value = this.CheckClaimable();
+			return;
+		}
 		this.checkInDate.Value = dateTime.Date;
 		int num = this.checkInDays.Value;
 		// The day advances only after exactly one day away, or after any longer gap when

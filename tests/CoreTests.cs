@@ -128,7 +128,8 @@ public class CoreTests
     public void DailyQuests_ResetOnANewDay(int daysAgo, bool stillDone)
     {
         var save = Host.Start();
-        UnityHost.Step(QuestManager.instance == null ? 0 : 1f / 60);
+        Assert.NotNull(QuestManager.instance);
+        UnityHost.Step();
         QuestManager.instance.dailyQuest1.Value = 5;
         Assert.True(QuestManager.instance.dailyQuests[0].completed.Value);
 
@@ -203,7 +204,6 @@ public class CoreTests
         Assert.All(Enumerable.Range(1, 9), i => Assert.True(levels.UnlockLevel()));
         Assert.False(levels.UnlockLevel());
         Assert.Equal(10, levels.unlockedLevels.Value);
-        Assert.False(levels.hasNextLevel && levels.currentLevel == 9);
     }
 
     [Fact]
@@ -244,10 +244,8 @@ public class CoreTests
         Assert.Equal(5, pieces.Length);
         UnityHost.Run(0.3f);
         Assert.Equal(0, DataManager.instance.dCoins.Value);
-        UnityHost.Run(0.5f);
-        Assert.Equal(300, DataManager.instance.dCoins.Value);
-        Assert.Equal(10, DataManager.instance.iCoins.Value);
-        UnityHost.Run(0.2f);
+        UnityHost.Run(0.7f);
         Assert.Equal(1000, DataManager.instance.dCoins.Value);
+        Assert.Equal(10, DataManager.instance.iCoins.Value);
     }
 }

@@ -9,7 +9,7 @@ using Scenes = UnityEngine.SceneManagement.SceneManager;
 public class MetaTests
 {
     /// <summary>An inactive UI object with the components; activate it once its fields are set.</summary>
-    public static GameObject UI(string name, Transform parent, params Type[] components)
+    internal static GameObject UI(string name, Transform parent, params Type[] components)
     {
         var go = new GameObject(name, typeof(RectTransform));
         go.SetActive(false);
@@ -18,7 +18,7 @@ public class MetaTests
         return go;
     }
 
-    public static T Button<T>(Transform parent, Action<T> set) where T : Component
+    internal static T Button<T>(Transform parent, Action<T> set) where T : Component
     {
         var go = UI(typeof(T).Name, parent, typeof(Image), typeof(Button), typeof(T));
         set(go.GetComponent<T>());
@@ -27,10 +27,10 @@ public class MetaTests
     }
 
     /// <summary>Saves a date as DateTimePersistentProperty keeps it, as a past run would have left it.</summary>
-    public static void SaveDate(string key, DateTime date) => EzPrefs.SetString(key, date.ToBinary().ToString(CultureInfo.InvariantCulture));
+    internal static void SaveDate(string key, DateTime date) => EzPrefs.SetString(key, date.ToBinary().ToString(CultureInfo.InvariantCulture));
 
     /// <summary>A run whose game manager is up and has its remote config (ads ready).</summary>
-    public static string StartGame(string save = null)
+    internal static string StartGame(string save = null)
     {
         save = Host.Start(save);
         Assert.NotNull(GameManager.instance);
@@ -188,7 +188,7 @@ public class MetaTests
         Assert.False(item.claimButton.gameObject.activeSelf);
         quests.dailyQuest2.Value += 8;
         Assert.Equal("10/10", objective.progressText.text);
-        Assert.True(((ObservableProperty<bool>)ObservableProperty<bool>.GetGlobal("DailyQuestClaimable")).Value);
+        Assert.True(ObservableProperty<bool>.GetValue("DailyQuestClaimable"));
 
         Assert.True(UnityHost.Click(item.claimButton.gameObject));
         Assert.True(UnityHost.Click(Child(Opened("RewardPanel"), "ClaimButton")));
@@ -258,7 +258,8 @@ public class MetaTests
     public void Levels_UnlockOnCompletionAndShowTheirBest()
     {
         StartGame();
-        UnityHost.RegisterScene("Level", () => { });
+        int builds = 0;
+        UnityHost.RegisterScene("Level", () => builds++);
         Scenes.LoadScene("Level");
         UnityHost.Step();
         var levels = LevelManager.instance;
@@ -271,7 +272,7 @@ public class MetaTests
         Assert.Equal(1, levels.currentLevel);
         UnityHost.Step();
         Assert.Null(Opened("LevelCompletePanel"));
-        Assert.True(Host.Logged("Level"));
+        Assert.Equal(2, builds);
         Assert.Equal(new[] { 30f, 2f, 12.5f, 4f }, new[] { levels.GetScoreOfLevel(0), levels.GetStarsOfLevel(0), levels.GetTimeOfLevel(0), levels.GetCostOfLevel(0) });
     }
 

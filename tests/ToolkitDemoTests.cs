@@ -42,9 +42,9 @@ public class ToolkitDemoTests
         return f ?? Field(t.BaseType, name);
     }
 
-    public static object Get(object o, string name) { return Field(o.GetType(), name).GetValue(o); }
+    internal static object Get(object o, string name) { return Field(o.GetType(), name).GetValue(o); }
 
-    public static void Set(object o, string name, object value) { Field(o.GetType(), name).SetValue(o, value); }
+    internal static void Set(object o, string name, object value) { Field(o.GetType(), name).SetValue(o, value); }
 
     public class Counter
     {
