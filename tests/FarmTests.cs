@@ -17,11 +17,12 @@ public class FarmTests
     /// <summary>
     /// The farm with the spawner stopped and its first sheep gone, so a test places its own.
     /// </summary>
-    static void EmptyFarm()
+    static string EmptyFarm()
     {
-        Host.StartFarm();
+        string save = Host.StartFarm();
         AnimalSpawnController.instance.enabled = false;
         foreach (var sheep in Sheep()) AnimalSpawnController.instance.Recycle(sheep.gameObject);
+        return save;
     }
 
     static Animal SheepAt(Vector3 position)
@@ -227,23 +228,28 @@ public class FarmTests
         Assert.True(truck.Find("JetFire").gameObject.activeSelf);
     }
 
+    /// <summary>
+    /// Sells 100 coins' worth, opens the collect panel and returns its button of that name.
+    /// </summary>
+    static GameObject CollectButton(string name)
+    {
+        FarmFactoryDataManager.instance.EarnUncollectedCoin(100);
+        Host.Click("FarmCanvas/CollectCoinButton");
+        UnityHost.Step();
+        return Host.Find("CollectCoinPanel/" + name);
+    }
+
     [Fact]
     public void CollectMovesTheUncollectedCoinsIntoTheWalletOnceOrThriceAfterAVideo()
     {
         Host.StartFarm();
-        FarmFactoryDataManager.instance.EarnUncollectedCoin(100);
-        Host.Click("FarmCanvas/CollectCoinButton");
-        UnityHost.Step();
-        Host.Click("CollectCoinPanel/Collect");
+        Assert.True(UnityHost.Click(CollectButton("Collect")));
         UnityHost.Run(3f);
         Assert.Equal(100, DataManager.instance.dCoins.Value, 6);
         Assert.Equal(0, Global("UncollectedCoinAtCurrentMap"), 6);
         Assert.Null(Object.FindObjectOfType<CollectCoinPanel>());
 
-        FarmFactoryDataManager.instance.EarnUncollectedCoin(100);
-        Host.Click("FarmCanvas/CollectCoinButton");
-        UnityHost.Step();
-        Host.Click("CollectCoinPanel/CollectX3");
+        Assert.True(UnityHost.Click(CollectButton("CollectX3")));
         UnityHost.Run(3f);
         Assert.Equal(400, DataManager.instance.dCoins.Value, 6);
     }
@@ -252,11 +258,8 @@ public class FarmTests
     public void WithoutAReadyVideoTheTripleCollectButtonIsOff()
     {
         Host.StartFarm();
-        FarmFactoryDataManager.instance.EarnUncollectedCoin(100);
         EzAds.Initialize(new string[0], new string[0]);
-        Host.Click("FarmCanvas/CollectCoinButton");
-        UnityHost.Step();
-        Assert.False(UnityHost.Click(Host.Find("CollectCoinPanel/CollectX3")));
+        Assert.False(UnityHost.Click(CollectButton("CollectX3")));
         Assert.Equal(0, DataManager.instance.dCoins.Value, 6);
     }
 
@@ -417,7 +420,7 @@ public class FarmTests
     [Fact]
     public void TheGuideShowsHintsUntilMapZeroHasWool()
     {
-        string save = EmptyFarmWithSave();
+        string save = EmptyFarm();
         var guide = Host.Find("FarmCanvas/Guide").transform;
         Assert.True(guide.Find("Click").gameObject.activeSelf);
         TouchAt(Vector3.zero);
@@ -432,14 +435,6 @@ public class FarmTests
 
         Host.StartFarm(save);
         Assert.Null(GameObject.Find("FarmCanvas/Guide"));
-    }
-
-    static string EmptyFarmWithSave()
-    {
-        string save = Host.StartFarm();
-        AnimalSpawnController.instance.enabled = false;
-        foreach (var sheep in Sheep()) AnimalSpawnController.instance.Recycle(sheep.gameObject);
-        return save;
     }
 
     [Fact]
