@@ -40,20 +40,23 @@ public static class Program
     }
 
     /// <summary>
-    /// A touch sweeps up the field from below the spawn points toward the warehouse for five
-    /// seconds, then lifts for one.
+    /// Taps just behind the herd, twice a second, so the drive-away field pushes the sheep up the
+    /// field toward the warehouse.
     /// </summary>
     static void Herd(float t)
     {
-        float phase = t % 6f;
-        if (phase >= 5f)
+        var sheep = AnimalPool.instance.GetComponentsInChildren<Animal>(false)
+            .Where(a => a.gameObject.layer == LayerMask.NameToLayer("Animal"))
+            .Select(a => a.transform.position)
+            .ToArray();
+        if (t % 0.5f >= 0.25f || sheep.Length == 0)
         {
             UnityHost.SetTouches();
             return;
         }
-        var world = new Vector3(0, 0, Mathf.Lerp(-20f, 6f, phase / 5f));
-        var screen = Camera.main.WorldToScreenPoint(world);
-        UnityHost.SetTouches(new Touch { fingerId = 0, position = screen, phase = phase < FrameTime ? TouchPhase.Began : TouchPhase.Moved });
+        var behind = new Vector3(sheep.Average(p => p.x), 0, sheep.Min(p => p.z) - 1.5f);
+        var screen = Camera.main.WorldToScreenPoint(behind);
+        UnityHost.SetTouches(new Touch { fingerId = 0, position = screen, phase = TouchPhase.Began });
     }
 
     /// <summary>

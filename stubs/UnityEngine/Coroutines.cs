@@ -107,7 +107,6 @@ namespace UnityEngine
             internal MonoBehaviour owner;
             internal string methodName;
             internal double time;
-            internal float rate;
         }
 
         static readonly List<Coroutine> routines = new List<Coroutine>();
@@ -229,14 +228,7 @@ namespace UnityEngine
                 }
                 else if (Time.now >= i.time && invokes.Contains(i))
                 {
-                    if (i.rate > 0f)
-                    {
-                        i.time += i.rate;
-                    }
-                    else
-                    {
-                        invokes.Remove(i);
-                    }
+                    invokes.Remove(i);
                     if (!Messages.Send(i.owner, i.methodName, null))
                     {
                         Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.methodName + " couldn't be called.");
@@ -261,9 +253,9 @@ namespace UnityEngine
             Stop(owner, c => true);
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string methodName, float delay, float rate)
+        internal static void AddInvoke(MonoBehaviour owner, string methodName, float delay)
         {
-            invokes.Add(new Invocation { owner = owner, methodName = methodName, time = Time.now + delay, rate = rate });
+            invokes.Add(new Invocation { owner = owner, methodName = methodName, time = Time.now + delay });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string methodName)

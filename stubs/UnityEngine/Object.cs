@@ -159,11 +159,6 @@ namespace UnityEngine
             UnityHost.pendingDestroys.Add(new KeyValuePair<Object, float>(obj, t > 0f ? Time.time + t : float.MinValue));
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
-        {
-            DestroyNow(obj);
-        }
-
         internal static void DestroyNow(Object obj)
         {
             if (obj == null)

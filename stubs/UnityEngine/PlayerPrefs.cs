@@ -69,7 +69,7 @@ namespace UnityEngine
             return Prefs.ints.ContainsKey(key) || Prefs.floats.ContainsKey(key) || Prefs.strings.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
+        static void DeleteKey(string key)
         {
             if (Prefs.ints.Remove(key) | Prefs.floats.Remove(key) | Prefs.strings.Remove(key))
             {

@@ -6,11 +6,12 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
+        public float mass = 1f;
 
-        // ForceMode.Force on a unit mass: the force acts over one fixed step.
+        // ForceMode.Force: the force acts on the mass over one fixed step.
         public void AddForce(Vector3 force)
         {
-            velocity += force * Time.fixedDeltaTime;
+            velocity += force / mass * Time.fixedDeltaTime;
         }
 
         // A sleeping body is at rest until something gives it a velocity.

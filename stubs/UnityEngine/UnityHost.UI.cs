@@ -26,7 +26,6 @@ namespace UnityEngine
             }
             if (clickHandler != null && clickHandler == data.pointerPress)
             {
-                data.clickCount = 1;
                 // Whether the control takes the tap is decided before the click, which may disable or hide it.
                 Selectable selectable = clickHandler.GetComponent<Selectable>();
                 bool taken = selectable == null || (selectable.IsActive() && selectable.IsInteractable());
@@ -53,15 +52,12 @@ namespace UnityEngine
             data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
             if (data.pointerDrag != null)
             {
-                data.dragging = true;
-                data.eligibleForClick = false;
                 ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
             }
             int steps = seconds > 0f ? Mathf.Max(1, Mathf.RoundToInt(seconds * 60f)) : 1;
             for (int i = 1; i <= steps; i++)
             {
                 Vector2 position = Vector2.Lerp(from, to, i / (float)steps);
-                data.delta = position - data.position;
                 data.position = position;
                 if (data.pointerDrag != null)
                 {
@@ -79,10 +75,8 @@ namespace UnityEngine
             if (data.pointerDrag != null)
             {
                 GameObject target = DropTarget(to, data.pointerDrag.transform);
-                data.pointerCurrentRaycast = new RaycastResult { gameObject = target, screenPosition = to };
                 ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.dropHandler);
                 ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
-                data.dragging = false;
             }
             return data.pointerPress != null || data.pointerDrag != null;
         }
@@ -97,10 +91,6 @@ namespace UnityEngine
         {
             PointerEventData data = new PointerEventData(EventSystem.current);
             data.position = position;
-            data.pressPosition = position;
-            data.eligibleForClick = true;
-            data.rawPointerPress = go;
-            data.pointerCurrentRaycast = data.pointerPressRaycast = new RaycastResult { gameObject = go, screenPosition = position };
             data.pointerPress = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler)
                 ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
             return data;
@@ -124,11 +114,11 @@ namespace UnityEngine
 
         static GameObject DropTarget(Vector2 screenPoint, Transform dragged)
         {
-            foreach (RaycastResult result in EventSystem.Raycast(screenPoint))
+            foreach (GameObject hitObject in EventSystem.Raycast(screenPoint))
             {
-                if (!result.gameObject.transform.IsChildOf(dragged))
+                if (!hitObject.transform.IsChildOf(dragged))
                 {
-                    return result.gameObject;
+                    return hitObject;
                 }
             }
             RaycastHit hit;

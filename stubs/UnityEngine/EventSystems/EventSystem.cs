@@ -12,18 +12,6 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        private GameObject m_CurrentSelected;
-
-        public GameObject currentSelectedGameObject
-        {
-            get { return m_CurrentSelected; }
-        }
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            m_CurrentSelected = selected;
-        }
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -65,14 +53,8 @@ namespace UnityEngine.EventSystems
             return false;
         }
 
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
-        {
-            raycastResults.Clear();
-            raycastResults.AddRange(Raycast(eventData.position));
-        }
-
         /// <summary>The UI graphics under a screen point, topmost first.</summary>
-        internal static List<RaycastResult> Raycast(Vector2 screenPoint)
+        internal static List<GameObject> Raycast(Vector2 screenPoint)
         {
             List<KeyValuePair<Graphic, List<int>>> hits = new List<KeyValuePair<Graphic, List<int>>>();
             foreach (Graphic graphic in Object.FindObjectsOfType<Graphic>())
@@ -92,19 +74,10 @@ namespace UnityEngine.EventSystems
             }
             // Higher sorting order first, then later in the hierarchy (drawn on top) first.
             hits.Sort((a, b) => Compare(b.Value, a.Value));
-            List<RaycastResult> results = new List<RaycastResult>();
-            for (int i = 0; i < hits.Count; i++)
+            List<GameObject> results = new List<GameObject>();
+            foreach (KeyValuePair<Graphic, List<int>> hit in hits)
             {
-                Graphic graphic = hits[i].Key;
-                results.Add(new RaycastResult
-                {
-                    gameObject = graphic.gameObject,
-                    index = i,
-                    depth = hits[i].Value.Count - 1,
-                    sortingOrder = hits[i].Value[0],
-                    screenPosition = screenPoint,
-                    worldPosition = graphic.transform.position
-                });
+                results.Add(hit.Key.gameObject);
             }
             return results;
         }

@@ -99,11 +99,6 @@ namespace UnityEngine.Events
             get { return m_RuntimeCalls ?? (m_RuntimeCalls = new List<Delegate>()); }
         }
 
-        public int GetPersistentEventCount()
-        {
-            return m_PersistentCalls == null ? 0 : m_PersistentCalls.Count;
-        }
-
         public void RemoveAllListeners()
         {
             runtimeCalls.Clear();
@@ -115,11 +110,6 @@ namespace UnityEngine.Events
             {
                 runtimeCalls.Add(call);
             }
-        }
-
-        protected void RemoveCall(Delegate call)
-        {
-            runtimeCalls.Remove(call);
         }
 
         /// <summary>Runs the persistent calls and returns a copy of the runtime listeners to run next, as Unity orders them.</summary>
@@ -151,11 +141,6 @@ namespace UnityEngine.Events
             AddCall(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveCall(call);
-        }
-
         public void Invoke()
         {
             foreach (Delegate call in InvokePersistent(new object[0]))
@@ -171,11 +156,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
         }
 
         public void Invoke(T0 arg0)
