@@ -7,7 +7,7 @@ namespace UnityEngine
     /// Answers the Android calls of the clipboard: the activity's clipboard service keeps one plain-text clip in memory,
     /// so text set through it is read back. Any other Java call throws, as a missing Java method would.
     /// </summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         private static string s_ClipText;
 
@@ -99,10 +99,6 @@ namespace UnityEngine
         static T Return<T>(object value)
         {
             return (T)value;
-        }
-
-        public void Dispose()
-        {
         }
     }
 

@@ -13,8 +13,6 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         [SerializeField] private AudioClip m_Clip;
-        [SerializeField] private float m_Volume = 1f;
-        [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Mute;
         [SerializeField] private bool m_Loop;
 
@@ -24,8 +22,6 @@ namespace UnityEngine
         internal readonly List<AudioClip> playedOneShots = new List<AudioClip>();
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
-        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-        public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
         public bool mute { get { return m_Mute; } set { m_Mute = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
 
@@ -34,7 +30,7 @@ namespace UnityEngine
             get
             {
                 return m_Playing && m_Clip != null
-                    && (m_Loop || Time.realtimeSinceStartup - m_StartTime < m_Clip.length / Mathf.Max(Mathf.Abs(m_Pitch), 0.0001f));
+                    && (m_Loop || Time.realtimeSinceStartup - m_StartTime < m_Clip.length);
             }
         }
 

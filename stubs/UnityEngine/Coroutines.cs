@@ -53,7 +53,7 @@ namespace UnityEngine
     {
         double until = -1;
 
-        public float waitTime { get; set; }
+        readonly float waitTime;
 
         public WaitForSecondsRealtime(float time)
         {
@@ -89,8 +89,6 @@ namespace UnityEngine
         public float progress { get; internal set; }
 
         public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
 
         internal void Finish()
         {
@@ -256,16 +254,6 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour owner, string methodName, float delay)
         {
             invokes.Add(new Invocation { owner = owner, methodName = methodName, time = Time.now + delay });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string methodName)
-        {
-            invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (methodName == null || i.methodName == methodName));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return invokes.Exists(i => ReferenceEquals(i.owner, owner) && (methodName == null || i.methodName == methodName));
         }
     }
 }

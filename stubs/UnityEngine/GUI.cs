@@ -1,19 +1,11 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIUtility; plain C# replacement, not Unity; draws nothing).
+// Stand-in for Unity's immediate-mode GUI (GUILayout, GUIUtility; plain C# replacement, not Unity; draws nothing).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class GUI
-    {
-        /// <summary>True once for a press that the host queued for this label (UnityHost.ClickGUI).</summary>
-        public static bool Button(Rect position, string text)
-        {
-            return GUIState.Press(text);
-        }
-    }
-
     public class GUILayout
     {
+        /// <summary>True once for a press that the host queued for this label (UnityHost.ClickGUI).</summary>
         public static bool Button(string text)
         {
             return GUIState.Press(text);

@@ -215,11 +215,6 @@ namespace UnityEngine
             return Descendants(includeInactive).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            return Descendants(includeInactive).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return Descendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
@@ -227,12 +222,7 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>()
         {
-            return Ancestors(false).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return Ancestors(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
+            return Ancestors().SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
         }
 
         // Self and children depth first; inactive ones only when asked.
@@ -252,11 +242,11 @@ namespace UnityEngine
             }
         }
 
-        IEnumerable<GameObject> Ancestors(bool includeInactive)
+        IEnumerable<GameObject> Ancestors()
         {
             for (Transform t = transform; !(t is null); t = t.parentTransform)
             {
-                if (includeInactive || (t.gameObject.isAsset ? t.gameObject.active : t.gameObject.activeInHierarchy))
+                if (t.gameObject.isAsset ? t.gameObject.active : t.gameObject.activeInHierarchy)
                 {
                     yield return t.gameObject;
                 }
@@ -268,21 +258,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             SendTo(new[] { this }, methodName, value, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendTo(Descendants(false), methodName, parameter, options);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
         }
 
         void SendTo(IEnumerable<GameObject> targets, string methodName, object value, SendMessageOptions options)

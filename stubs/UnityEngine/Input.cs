@@ -6,7 +6,6 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began = 0,
-        Moved = 1,
         Stationary = 2,
         Ended = 3,
         Canceled = 4
@@ -18,28 +17,13 @@ namespace UnityEngine
 
         public Vector2 position { get; set; }
 
-        public Vector2 deltaPosition { get; set; }
-
-        public float deltaTime { get; set; }
-
-        public int tapCount { get; set; }
-
         public TouchPhase phase { get; set; }
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        RightShift = 303, LeftShift, RightControl, LeftControl,
-        Mouse0 = 323, Mouse1, Mouse2
+        LeftShift = 304
     }
 
     public static class Input
@@ -53,8 +37,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
 
         public static int touchCount { get { return touchList.Length; } }
-
-        public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 
         public static Touch GetTouch(int index)
         {
@@ -71,8 +53,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
-
-        public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && lastKeys.Contains(key); }
 
         internal static void SetTouches(Touch[] value)
         {
@@ -123,7 +103,6 @@ namespace UnityEngine
                     {
                         Touch moved = t;
                         moved.phase = TouchPhase.Stationary;
-                        moved.deltaPosition = Vector2.zero;
                         next.Add(moved);
                     }
                 }

@@ -101,9 +101,6 @@ namespace UnityEngine
                 case Vector3 v3:
                     WriteNumbers(writer, v3.x, v3.y, v3.z);
                     return;
-                case Vector4 v4:
-                    WriteNumbers(writer, v4.x, v4.y, v4.z, v4.w);
-                    return;
                 case Quaternion q:
                     WriteNumbers(writer, q.x, q.y, q.z, q.w);
                     return;

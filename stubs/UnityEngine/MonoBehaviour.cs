@@ -10,30 +10,9 @@ namespace UnityEngine
             return Scheduler.Start(this, routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            Messages.Receiver r = Messages.Find(GetType(), methodName, value != null);
-            if (r == null || !typeof(IEnumerator).IsAssignableFrom(r.method.ReturnType))
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return Scheduler.Start(this, (IEnumerator)r.method.Invoke(this, r.parameter == null ? null : new[] { value }), methodName);
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             Scheduler.Stop(this, c => c == routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Scheduler.Stop(this, c => c.routine == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Scheduler.Stop(this, c => c.methodName == methodName);
         }
 
         public void StopAllCoroutines()
@@ -44,26 +23,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             Scheduler.AddInvoke(this, methodName, time);
-        }
-
-        public void CancelInvoke()
-        {
-            Scheduler.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Scheduler.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Scheduler.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Scheduler.IsInvoking(this, methodName);
         }
     }
 }

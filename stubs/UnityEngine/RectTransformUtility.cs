@@ -15,7 +15,7 @@ namespace UnityEngine
         }
 
         /// <summary>Where the screen point's ray meets the rect's plane; false when it runs parallel to it.</summary>
-        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
         {
             if (cam == null)
             {

@@ -5,29 +5,14 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
-    }
-
     public struct Scene
     {
-        internal Scene(string name, int buildIndex)
+        internal Scene(string name)
         {
             this.name = name;
-            this.buildIndex = buildIndex;
         }
 
         public string name { get; }
-
-        public int buildIndex { get; }
-
-        public bool isLoaded { get { return IsValid(); } }
-
-        public bool IsValid() { return buildIndex >= 0; }
-
-        public int rootCount { get { return GetRootGameObjects().Length; } }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -40,54 +25,51 @@ namespace UnityEngine.SceneManagement
         class Load
         {
             internal int index;
-            internal LoadSceneMode mode;
             internal AsyncOperation operation;
             internal bool queued;
         }
 
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         static readonly List<Load> loads = new List<Load>();
-        static Scene active = new Scene("", -1);
-
-        public static int sceneCountInBuildSettings { get { return scenes.Count; } }
+        static Scene active = new Scene("");
 
         public static Scene GetActiveScene() { return active; }
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        public static void LoadScene(string sceneName)
         {
-            LoadScene(IndexOf(sceneName), mode);
+            LoadScene(IndexOf(sceneName));
         }
 
         // Outside a frame the scene loads at once; during a frame, at its end, as in Unity.
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
+        static void LoadScene(int sceneBuildIndex)
         {
             if (Valid(sceneBuildIndex))
             {
                 if (UnityHost.inStep)
                 {
-                    loads.Add(new Load { index = sceneBuildIndex, mode = mode, queued = true });
+                    loads.Add(new Load { index = sceneBuildIndex, queued = true });
                 }
                 else
                 {
-                    Build(sceneBuildIndex, mode);
+                    Build(sceneBuildIndex);
                 }
             }
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            return LoadSceneAsync(IndexOf(sceneName), mode);
+            return LoadSceneAsync(IndexOf(sceneName));
         }
 
         // Progress climbs to 0.9 over three frames; the scene then loads at the end of the first frame that allows activation.
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
+        static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             if (!Valid(sceneBuildIndex))
             {
                 return null;
             }
             var op = new AsyncOperation();
-            loads.Add(new Load { index = sceneBuildIndex, mode = mode, operation = op });
+            loads.Add(new Load { index = sceneBuildIndex, operation = op });
             return op;
         }
 
@@ -134,22 +116,19 @@ namespace UnityEngine.SceneManagement
             foreach (Load load in loads.Where(l => l.queued).ToArray())
             {
                 loads.Remove(load);
-                Build(load.index, load.mode);
+                Build(load.index);
                 load.operation?.Finish();
             }
         }
 
         // Destroys the scene's roots (not DontDestroyOnLoad ones), runs the builder, then wakes what it made, as a scene load does.
-        static void Build(int index, LoadSceneMode mode)
+        static void Build(int index)
         {
-            if (mode == LoadSceneMode.Single)
+            foreach (GameObject root in active.GetRootGameObjects())
             {
-                foreach (GameObject root in active.GetRootGameObjects())
-                {
-                    Object.DestroyNow(root);
-                }
+                Object.DestroyNow(root);
             }
-            active = new Scene(scenes[index].Key, index);
+            active = new Scene(scenes[index].Key);
             UnityHost.loading++;
             try
             {
@@ -173,7 +152,7 @@ namespace UnityEngine.SceneManagement
         {
             scenes.Clear();
             loads.Clear();
-            active = new Scene("", -1);
+            active = new Scene("");
         }
     }
 }

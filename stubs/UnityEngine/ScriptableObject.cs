@@ -14,11 +14,6 @@ namespace UnityEngine
             return so;
         }
 
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
         // Awake then OnEnable, as Unity calls them when an instance is created or loaded.
         internal void Enable()
         {

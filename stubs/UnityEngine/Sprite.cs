@@ -10,7 +10,6 @@ namespace UnityEngine
         {
             rect = new Rect(0f, 0f, 100f, 100f);
             pivot = new Vector2(50f, 50f);
-            pixelsPerUnit = 100f;
         }
 
         public Rect rect { get; private set; }
@@ -18,7 +17,7 @@ namespace UnityEngine
         /// <summary>The pivot in pixels from the rect's bottom-left corner.</summary>
         public Vector2 pivot { get; private set; }
 
-        public float pixelsPerUnit { get; private set; }
+        const float pixelsPerUnit = 100f;
 
         public Texture2D texture
         {
@@ -36,19 +35,13 @@ namespace UnityEngine
             }
         }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return Create(texture, rect, pivot, 100f);
-        }
-
         /// <summary>pivot is normalised (0..1) within rect.</summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             Sprite sprite = new Sprite();
             sprite.m_Texture = texture;
             sprite.rect = rect;
             sprite.pivot = Vector2.Scale(pivot, rect.size);
-            sprite.pixelsPerUnit = pixelsPerUnit;
             return sprite;
         }
     }

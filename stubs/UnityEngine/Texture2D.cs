@@ -4,17 +4,9 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-    public enum TextureFormat
-    {
-        Alpha8 = 1,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
-    }
-
     /// <summary>
     /// Pixels in rows from the bottom, as Unity keeps them. ReadPixels copies from the screen, which the stand-in never
-    /// draws, so it reads opaque black; the encoders write real PNG and JPG files.
+    /// draws, so it reads opaque black; the encoder writes real JPG files.
     /// </summary>
     public sealed class Texture2D : Texture
     {
@@ -25,18 +17,11 @@ namespace UnityEngine
         {
         }
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
-        {
-        }
-
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
-            format = textureFormat;
         }
-
-        public TextureFormat format { get; private set; }
 
         Color[] pixels
         {
@@ -58,42 +43,8 @@ namespace UnityEngine
             }
         }
 
-        public Color[] GetPixels()
-        {
-            return GetPixels(0, 0, width, height);
-        }
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            Color[] block = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-            {
-                for (int i = 0; i < blockWidth; i++)
-                {
-                    block[j * blockWidth + i] = GetPixel(x + i, y + j);
-                }
-            }
-            return block;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            SetPixels(0, 0, width, height, colors);
-        }
-
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++)
-            {
-                for (int i = 0; i < blockWidth; i++)
-                {
-                    SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-                }
-            }
-        }
-
         /// <summary>Copies the screen rect (pixels, from the bottom-left) to (destX, destY); the undrawn screen is black.</summary>
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
+        public void ReadPixels(Rect source, int destX, int destY)
         {
             int w = Mathf.RoundToInt(source.width);
             int h = Mathf.RoundToInt(source.height);
@@ -110,29 +61,11 @@ namespace UnityEngine
         {
         }
 
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false)
-        {
-        }
-
-        public byte[] EncodeToPNG()
-        {
-            using (MemoryStream stream = new MemoryStream())
-            {
-                new ImageWriter().WritePng(ToBytes(), width, height, ColorComponents.RedGreenBlueAlpha, stream);
-                return stream.ToArray();
-            }
-        }
-
         public byte[] EncodeToJPG()
         {
-            return EncodeToJPG(75);
-        }
-
-        public byte[] EncodeToJPG(int quality)
-        {
             using (MemoryStream stream = new MemoryStream())
             {
-                new ImageWriter().WriteJpg(ToBytes(), width, height, ColorComponents.RedGreenBlueAlpha, stream, quality);
+                new ImageWriter().WriteJpg(ToBytes(), width, height, ColorComponents.RedGreenBlueAlpha, stream, 75);
                 return stream.ToArray();
             }
         }

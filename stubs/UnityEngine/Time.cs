@@ -11,11 +11,7 @@ namespace UnityEngine
 
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : delta; } }
 
-        public static float unscaledTime { get { return (float)realtimeNow; } }
-
         public static float unscaledDeltaTime { get { return unscaledDelta; } }
-
-        public static float fixedTime { get { return (float)fixedNow; } }
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
@@ -27,7 +23,7 @@ namespace UnityEngine
             set { scale = value < 0f ? 0f : value; }
         }
 
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
 
         internal static void Reset()
         {

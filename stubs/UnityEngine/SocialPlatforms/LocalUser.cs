@@ -3,17 +3,11 @@ using System;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
+    public interface ILocalUser
     {
         string userName { get; }
-        string id { get; }
         Texture2D image { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
-    {
         void Authenticate(Action<bool> callback);
-        void Authenticate(Action<bool, string> callback);
         bool authenticated { get; }
     }
 
@@ -26,11 +20,6 @@ namespace UnityEngine.SocialPlatforms
         public string userName
         {
             get { return m_Authenticated ? Environment.UserName : string.Empty; }
-        }
-
-        public string id
-        {
-            get { return m_Authenticated ? "local:" + Environment.UserName : "0"; }
         }
 
         /// <summary>A blank avatar placeholder.</summary>
@@ -46,14 +35,9 @@ namespace UnityEngine.SocialPlatforms
 
         public void Authenticate(Action<bool> callback)
         {
-            Authenticate((success, error) => callback?.Invoke(success));
-        }
-
-        public void Authenticate(Action<bool, string> callback)
-        {
             m_Authenticated = UnityHost.Online;
             Debug.Log(m_Authenticated ? "Social: local user " + userName + " signed in" : "Social: sign-in failed, network not reachable");
-            callback?.Invoke(m_Authenticated, m_Authenticated ? null : "network not reachable");
+            callback?.Invoke(m_Authenticated);
         }
     }
 }
