@@ -117,12 +117,7 @@ public class Panel : MonoBehaviour
         panels.Add(this);
     }
 
-    /// <summary>
-    /// The back key cancels the panel that holds the screen.
-    /// </summary>
     protected virtual void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) && opened.Count > 0 && opened[opened.Count - 1] == this)
-            Cancel();
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        Escape = 27,
         LeftShift = 304
     }
 
@@ -32,7 +31,7 @@ namespace UnityEngine
         static Touch[] pendingTouches;
         static Vector3 pendingMouse;
         static bool pendingHeld, held, wasHeld;
-        static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
 
@@ -51,8 +50,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && !held && wasHeld; }
 
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
 
         internal static void SetTouches(Touch[] value)
         {
@@ -111,8 +108,6 @@ namespace UnityEngine
             wasHeld = held;
             held = pendingHeld;
             mousePosition = pendingMouse;
-            lastKeys.Clear();
-            lastKeys.UnionWith(keys);
             keys.Clear();
             keys.UnionWith(pendingKeys);
         }
@@ -125,7 +120,6 @@ namespace UnityEngine
             pendingHeld = held = wasHeld = false;
             pendingKeys.Clear();
             keys.Clear();
-            lastKeys.Clear();
         }
     }
 }
