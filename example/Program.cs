@@ -14,7 +14,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        float seconds = args.Length > 0 ? float.Parse(args[0]) : 60f;
+        float seconds = args.Length > 0 ? float.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture) : 60f;
         string saveDir = Environment.GetEnvironmentVariable("FARM_SAVE_DIR") ?? Path.Combine(Path.GetTempPath(), "sheep-farm");
 
         UnityHost.Reset(saveDir);
