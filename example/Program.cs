@@ -40,21 +40,23 @@ public static class Program
     }
 
     /// <summary>
-    /// Taps just behind the herd, twice a second, so the drive-away field pushes the sheep up the
-    /// field toward the warehouse.
+    /// Taps just behind the sheep nearest the warehouse, twice a second, so the drive-away field
+    /// pushes it (and those beside it) toward the warehouse.
     /// </summary>
-    static void Herd(float t)
+    public static void Herd(float t)
     {
+        var warehouse = InnerWarehouse.instance.transform.position;
         var sheep = AnimalPool.instance.GetComponentsInChildren<Animal>(false)
             .Where(a => a.gameObject.layer == LayerMask.NameToLayer("Animal"))
             .Select(a => a.transform.position)
+            .OrderBy(p => Vector3.Distance(p, warehouse))
             .ToArray();
         if (t % 0.5f >= 0.25f || sheep.Length == 0)
         {
             UnityHost.SetTouches();
             return;
         }
-        var behind = new Vector3(sheep.Average(p => p.x), 0, sheep.Min(p => p.z) - 1.5f);
+        var behind = sheep[0] - (warehouse - sheep[0]).normalized * 1.5f;
         var screen = Camera.main.WorldToScreenPoint(behind);
         UnityHost.SetTouches(new Touch { fingerId = 0, position = screen, phase = TouchPhase.Began });
     }

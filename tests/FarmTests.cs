@@ -129,6 +129,23 @@ public class FarmTests
         Assert.False(field.gameObject.activeSelf);
     }
 
+    [Fact]
+    public void HerdingAsTheExampleDoesKeepsEverySheepOnTheFieldAtABoundedSpeed()
+    {
+        Host.StartFarm();
+        float top = 0;
+        while (Time.realtimeSinceStartup < 60)
+        {
+            Program.Herd(Time.realtimeSinceStartup);
+            UnityHost.Step(1f / 30f);
+            top = Mathf.Max(top, Sheep().Select(s => s.GetComponent<Rigidbody>().velocity.magnitude).DefaultIfEmpty().Max());
+        }
+
+        Assert.All(Sheep(), s => Assert.True(Mathf.Abs(s.transform.position.x) <= 15 && Mathf.Abs(s.transform.position.z) <= 25, "on the field"));
+        Assert.InRange(top, 1f, 9f);
+        Assert.True(Global("UncollectedCoinAtCurrentMap") > 0, "wool arrived and was sold");
+    }
+
     [Theory]
     [InlineData(false, 1)]
     [InlineData(true, 2)]
@@ -168,9 +185,10 @@ public class FarmTests
     {
         EmptyFarm();
         var wanderer = SheepAt(new Vector3(0, 0, -5));
+        UnityHost.Step();
+        Assert.Equal(1f, wanderer.GetComponent<Rigidbody>().velocity.magnitude, 1);
         UnityHost.Run(3f);
-        Assert.Equal(1f, wanderer.GetComponent<Rigidbody>().velocity.magnitude, 2);
-        Assert.True(Vector3.Distance(wanderer.transform.position, new Vector3(0, 0, -5)) > 2f);
+        Assert.True(Vector3.Distance(wanderer.transform.position, new Vector3(0, 0, -5)) > 0.5f);
 
         var homing = SheepAt(new Vector3(3, 0, 11));
         homing.SetLayerAndGoToPosition("GoToWarehouse", new Vector3(10, 0, 11));
@@ -344,7 +362,7 @@ public class FarmTests
 
         // The robot dog sends the sheep home.
         var sheep = SheepAt(new Vector3(0, 0, -5));
-        UnityHost.Run(8f);
+        UnityHost.Run(10f);
         Assert.False(sheep.gameObject.activeSelf);
         Assert.True(Global("WarehouseWoolAtMap0") > 0);
     }

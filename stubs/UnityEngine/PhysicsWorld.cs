@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // Bodies move by their velocity each fixed step (no gravity, no solver). Colliders are their world
+    // Bodies are damped by their drag and move by their velocity each fixed step (no gravity, no solver). Colliders are their world
     // axis-aligned bounds; two that overlap, where at least one side carries a rigidbody, get
     // OnTrigger* (one is a trigger) or OnCollision* (neither is) Enter/Stay/Exit messages, and the 2D forms.
     internal static class PhysicsWorld
@@ -32,6 +32,7 @@ namespace UnityEngine
             {
                 if (!body.isKinematic)
                 {
+                    body.velocity *= Mathf.Max(0f, 1f - body.drag * dt);
                     body.transform.position += body.velocity * dt;
                 }
             }
