@@ -59,10 +59,11 @@ public class CheckInManager : BaseManager<CheckInManager>
 		this.checkInDate.Value = dateTime.Date;
 		int num = this.checkInDays.Value;
 		// The day advances only after exactly one day away, or after any longer gap when
-		// accumulative. Otherwise it restarts at 1.
+		// accumulative. Otherwise it restarts at 1 with every claim cleared.
 		if (this.offlineDays.Value != 1 && (this.offlineDays.Value <= 1 || !this.accumulative))
 		{
 			num = 1;
+			this.ResetClaimed();
 		}
 		else if (++num > this.dailyRewards.Length)
 		{

@@ -30,6 +30,7 @@ public class DailyQuestItem : ScrollListItem
         objectivePack.Unload();
         rewardPack.Unload();
 
+        claimButton.onClick.RemoveListener(ClaimRewards);
         quest.claimable.RemoveObserver(UpdateClaimable);
     }
 

@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>The rules the meta-game jobs rest on: properties, currencies, numbers, rolls, dates, levels and panels.</summary>
 public class CoreTests
 {
-    static void SaveLastVisit(int daysAgo)
+    internal static void SaveLastVisit(int daysAgo)
     {
         MetaTests.SaveDate("CheckInDate", DateTime.Today.AddDays(-daysAgo));
         MetaTests.SaveDate("OnlineTime", DateTime.Today.AddDays(-daysAgo).AddHours(1));
@@ -102,7 +102,7 @@ public class CoreTests
     [Theory]
     [InlineData(0, false, 3, 3, false)]
     [InlineData(1, false, 3, 4, false)]
-    [InlineData(2, false, 3, 1, false)]
+    [InlineData(2, false, 3, 1, true)]
     [InlineData(2, true, 3, 4, false)]
     [InlineData(1, false, 7, 1, true)]
     public void CheckIn_CountsDaysByTheGapSinceTheLastOne(int gap, bool accumulative, int day, int expected, bool claimsCleared)

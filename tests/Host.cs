@@ -37,10 +37,18 @@ public static class Host
     public static string StartFarm(string save = null)
     {
         save = Start(save);
-        UnityHost.RegisterScene(FarmScene.Name, FarmScene.Build);
+        LoadFarm();
+        return save;
+    }
+
+    /// <summary>
+    /// Loads the farm scene as example/ builds it, with what a test adds to the scene, and runs its first frame.
+    /// </summary>
+    public static void LoadFarm(Action addToScene = null)
+    {
+        UnityHost.RegisterScene(FarmScene.Name, () => { FarmScene.Build(); addToScene?.Invoke(); });
         UnityEngine.SceneManagement.SceneManager.LoadScene(FarmScene.Name);
         UnityHost.Step();
-        return save;
     }
 
     public static GameObject Find(string path)

@@ -142,10 +142,10 @@ public class MetaTests
     [Fact]
     public void CheckIn_OpensItsPanelByItselfAndClaimsTheDay()
     {
-        Host.Start();
-        Assert.NotNull(CheckInManager.instance);
-        UnityHost.Step();
-        var button = Button<CheckInButton>(Canvas(), b => b.observableName = "DailyRewardsClaimable");
+        var save = Host.Start();
+        CheckInButton button = null;
+        Action addButton = () => button = Button<CheckInButton>(Host.Find("FarmCanvas").transform, b => b.observableName = "DailyRewardsClaimable");
+        Host.LoadFarm(addButton);
         UnityHost.Run(2.1f);
         var panel = Opened("CheckInPanel");
         Assert.Equal("Day 2", Text(panel, "Days/2/Title"));
@@ -160,14 +160,20 @@ public class MetaTests
         Assert.False(button.gameObject.activeSelf);
         // A claimed day takes no second tap.
         Assert.False(UnityHost.Click(claim));
+
+        // After two days away the streak restarts at day 1, which can be claimed again.
+        Host.Start(save);
+        CoreTests.SaveLastVisit(2);
+        Host.LoadFarm(addButton);
+        UnityHost.Run(2.1f);
+        Assert.True(UnityHost.Click(Child(Opened("CheckInPanel"), "Days/1/ClaimButton")));
     }
 
     [Fact]
     public void DailyQuests_TrackTheirObjectivesAndClaimThroughTheRewardPanel()
     {
-        Host.Start();
+        var save = Host.StartFarm();
         var quests = QuestManager.instance;
-        UnityHost.Step();
         var item = UI("Quest", Canvas(), typeof(CanvasGroup), typeof(DailyQuestItem)).GetComponent<DailyQuestItem>();
         item.objectivePack = UI("Objectives", item.transform, typeof(ObjectivePackItem)).GetComponent<ObjectivePackItem>();
         var objective = UI("Objective", item.objectivePack.transform, typeof(ObjectiveItem)).GetComponent<ObjectiveItem>();
@@ -190,24 +196,36 @@ public class MetaTests
         Assert.Equal("10/10", objective.progressText.text);
         Assert.True(ObservableProperty<bool>.GetValue("DailyQuestClaimable"));
 
+        // Recycled by the scroll list, the item's Claim still opens one reward panel.
+        item.Unload();
+        item.Init(1);
         Assert.True(UnityHost.Click(item.claimButton.gameObject));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<RewardPanel>());
         Assert.True(UnityHost.Click(Child(Opened("RewardPanel"), "ClaimButton")));
         Assert.Equal(5, DataManager.instance.diamonds.Value);
         Assert.Equal("Claimed", item.claimButtonText.text);
         Assert.False(UnityHost.Click(item.claimButton.gameObject));
         Assert.False(ObservableProperty<bool>.GetValue("DailyQuestClaimable"));
+
+        // The next day the quests start over and can be claimed again.
+        Host.Start(save);
+        CoreTests.SaveLastVisit(1);
+        Host.LoadFarm();
+        UnityHost.Step();
+        QuestManager.instance.dailyQuest2.Value += 10;
+        Assert.True(QuestManager.instance.dailyQuests[1].claimable.Value);
     }
 
     [Fact]
     public void OfflineEarnings_TurnTheTimeAwayIntoCoins()
     {
-        var save = Host.Start();
+        Host.Start();
         SaveDate("OnlineTime", DateTime.Now.AddHours(-2));
+        Host.LoadFarm();
         var earnings = UI("OfflineEarnings", Canvas(), typeof(TestOfflineEarnings)).GetComponent<TestOfflineEarnings>();
         earnings.earningsText = UI("Text", earnings.transform, typeof(Text)).GetComponent<Text>();
         earnings.claimButton = UI("Claim", earnings.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
         foreach (var go in earnings.GetComponentsInChildren<Transform>(true)) go.gameObject.SetActive(true);
-        Assert.NotNull(OfflineTimeManager.instance);
         UnityHost.Run(0.1f);
 
         Assert.Equal(120, OfflineTimeManager.instance.offlineTime.Value.TotalMinutes, 0);
@@ -216,6 +234,12 @@ public class MetaTests
         Assert.Equal(12000, DataManager.instance.dCoins.Value);
         UnityHost.Step();
         Assert.Equal("0", earnings.earningsText.text);
+
+        // A pause counts the hour since the last update into the earnings.
+        OfflineTimeManager.instance.onlineTime.Value = DateTime.Now.AddHours(-1);
+        UnityHost.Pause(true);
+        UnityHost.Run(0.1f);
+        Assert.Equal("6K", earnings.earningsText.text);
     }
 
     [Fact]

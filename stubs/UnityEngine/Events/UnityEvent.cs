@@ -141,6 +141,11 @@ namespace UnityEngine.Events
             AddCall(call);
         }
 
+        public void RemoveListener(UnityAction call)
+        {
+            runtimeCalls.RemoveAll(c => c.Equals(call));
+        }
+
         public void Invoke()
         {
             foreach (Delegate call in InvokePersistent(new object[0]))
