@@ -138,8 +138,8 @@ public class HealthBar : MonoBehaviour
             return;
         }
         damage = Mathf.Abs(damage);
-        // hp has enough to hurt, else reset to 0
-        if (hp >= damage) {
+        // hp outlasts the hurt, else it drops to 0 and dies
+        if (hp > damage) {
             hp -= damage;
         } else {
             hp = 0;

@@ -46,10 +46,12 @@ public static class RectTransformExtension
     }
 
     /// <summary>
-    /// The rect, in rt's local space, that covers the world bounds as seen on screen.
+    /// The rect, in rt's local space, that covers the world bounds as seen on screen through the world camera, or
+    /// the main camera when it is null.
     /// </summary>
     public static Rect WorldBoundsToLocalRectInRectangle(this RectTransform rt, Bounds bounds, Camera worldCamera, Camera uiCamera)
     {
+        Camera camera = worldCamera != null ? worldCamera : Camera.main;
         Vector2 min = new Vector2(float.MaxValue, float.MaxValue);
         Vector2 max = new Vector2(float.MinValue, float.MinValue);
         for (int i = 0; i < 8; i++)
@@ -58,7 +60,7 @@ public static class RectTransformExtension
                 (i & 1) == 0 ? bounds.min.x : bounds.max.x,
                 (i & 2) == 0 ? bounds.min.y : bounds.max.y,
                 (i & 4) == 0 ? bounds.min.z : bounds.max.z);
-            Vector3 screen = worldCamera != null ? worldCamera.WorldToScreenPoint(corner) : corner;
+            Vector3 screen = camera.WorldToScreenPoint(corner);
             Vector2 local;
             RectTransformUtility.ScreenPointToLocalPointInRectangle(rt, screen, uiCamera, out local);
             min = new Vector2(Mathf.Min(min.x, local.x), Mathf.Min(min.y, local.y));

@@ -328,6 +328,7 @@ public class ScrollList : MonoBehaviour {
                 firstItem.canvasGroup.alpha = valid ? 1 : 0;
                 firstItem.canvasGroup.blocksRaycasts = valid;
             }
+            if (scrollIndex >= 0) scrollIndex -= constraintCount;
 
             Resources.UnloadUnusedAssets();
 
@@ -364,6 +365,7 @@ public class ScrollList : MonoBehaviour {
                 lastItem.canvasGroup.alpha = 1;
                 lastItem.canvasGroup.blocksRaycasts = true;
             }
+            if (scrollIndex >= 0) scrollIndex += constraintCount;
 
             Resources.UnloadUnusedAssets();
 
@@ -408,6 +410,7 @@ public class ScrollList : MonoBehaviour {
         
         scrollIndex = index;
         scrollSpeed = speed;
+        dragged = true;
     }
 
     void ScrollToTarget() {

@@ -84,7 +84,8 @@ public class ToolkitTests2
         bar.Hurt(40f);
         bar.Heal(10f);
         Assert.Equal(0.7f, bar.primaryBar.fillAmount, 3);
-        bar.Hurt(500f);
+        // A hurt of exactly the hp left is lethal.
+        bar.Hurt(70f);
         bar.Hurt(1f);
         bar.Heal(50f);
         Assert.Equal(0f, bar.hp);
@@ -176,23 +177,38 @@ public class ToolkitTests2
         Assert.Equal(0, list.currentIndex);
         Assert.False(list.backwardButton.gameObject.activeSelf);
 
-        Host.Click("Forward");
-        UnityHost.Run(1f);
-        Assert.Equal(1, list.currentIndex);
-        Assert.Equal(110f, scrolled(), 1);
-        Host.Click("Backward");
-        UnityHost.Run(1f);
-        Assert.Equal(0, list.currentIndex);
+        // The buttons recycle items as they scroll and keep their target while the items move.
+        Action<string, int> press = (button, times) =>
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Host.Click(button);
+                UnityHost.Run(1f);
+            }
+        };
+        press("Forward", 5);
+        Assert.Equal("6,7,8,9,10", Names(list.content));
+        Assert.Equal("10", list.content.GetChild(4).Find("Name").GetComponent<Text>().text);
+        Assert.Equal(550f, scrolled(), 0);
+        press("Forward", 2);
+        press("Backward", 2);
+        Assert.Equal("5,6,7,8,9", Names(list.content));
+        Assert.Equal(550f, scrolled(), 0);
 
+        // A fling stops where the content ends: the last item at the viewport's far edge, or the first item.
         var center = new Vector2(540f, 960f);
-        UnityHost.Drag(list.gameObject, center, center + forward, 0.5f);
+        UnityHost.Drag(list.gameObject, center, center + forward * 1.2f, 0.1f);
         UnityHost.Run(3f);
-        Assert.Equal("2,3,4,5,6", Names(list.content));
-        Assert.Equal("6", list.content.GetChild(4).Find("Name").GetComponent<Text>().text);
-        Assert.Equal(220f, scrolled(), 0);
-        UnityHost.Drag(list.gameObject, center, center - forward, 0.5f);
+        Assert.Equal("6,7,8,9,10", Names(list.content));
+        Assert.Equal(740f, scrolled(), 0);
+        UnityHost.Drag(list.gameObject, center, center - forward * 1.2f, 0.1f);
         UnityHost.Run(3f);
         Assert.Equal("1,2,3,4,5", Names(list.content));
+        Assert.Equal(0f, scrolled(), 0);
+        list.Scroll(3, list.snapSpeed);
+        UnityHost.Run(1f);
+        Assert.Equal("4,5,6,7,8", Names(list.content));
+        Assert.Equal(330f, scrolled(), 0);
     }
 
     [Fact]
@@ -221,7 +237,10 @@ public class ToolkitTests2
             var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas)).transform;
             Button<OpenPanelButton>("OpenPanelButton", canvas, b => b.panelName = "TestGuidePanel");
             Button<SceneButton>("SceneButton", canvas, b => b.targetScene = "TestGuideScene");
+            new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
             var sprite = new GameObject("Sprite", typeof(SpriteRenderer));
+            sprite.transform.position = new Vector3(1f, -2f, 0f);
+            sprite.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/Coin");
             sprite.GetComponent<SpriteRenderer>().color = Color.red;
             var manager = new GameObject("GuideManager");
             manager.SetActive(false);
@@ -278,6 +297,9 @@ public class ToolkitTests2
         UnityHost.Run(0.2f);
         Assert.True(Active("TestGuide/Tint"));
         Assert.True(GuideCanvas.guiding);
+        // The highlight covers the sprite where the camera shows it: one unit square around (732, 576) on screen.
+        highlight = Singleton<GuideCanvas>.instance.GetComponentInChildren<GuideHighlight>();
+        Assert.Equal(new Rect(636f, 480f, 192f, 192f), highlight.rectTransform.GetWorldRect());
         Host.Find("Sprite").GetComponent<SpriteRenderer>().color = Color.white;
         UnityHost.Run(0.2f);
         Assert.False(GuideCanvas.guiding);

@@ -5,7 +5,8 @@ namespace UnityEngine.UI
 {
     /// <summary>
     /// Dragging moves the content along the enabled axes; after a drag the content glides on with its velocity,
-    /// slowing by decelerationRate per second (inertia). Movement is unrestricted: the content is not held in the viewport.
+    /// slowing by decelerationRate per second (inertia). Once released, the content is held inside its bounds as Clamped
+    /// holds it: it covers the viewport, and the velocity stops on an axis where it hits an edge.
     /// </summary>
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
@@ -102,7 +103,36 @@ namespace UnityEngine.UI
             {
                 m_Velocity = Vector2.zero;
             }
+            if (!m_Dragging)
+            {
+                Vector2 offset = BoundsOffset();
+                if (offset.x != 0f) m_Velocity.x = 0f;
+                if (offset.y != 0f) m_Velocity.y = 0f;
+                position += offset;
+                m_Content.anchoredPosition = position;
+            }
             m_PrevPosition = position;
+        }
+
+        /// <summary>
+        /// How far the content must move on each enabled axis to cover the viewport; where it is the smaller, its top
+        /// or left edge goes to the viewport's.
+        /// </summary>
+        Vector2 BoundsOffset()
+        {
+            Rect view = viewRect.rect;
+            Vector2 min = viewRect.InverseTransformPoint(m_Content.TransformPoint(m_Content.rect.min));
+            Vector2 max = viewRect.InverseTransformPoint(m_Content.TransformPoint(m_Content.rect.max));
+            Vector2 offset = Vector2.zero;
+            if (m_Horizontal)
+            {
+                offset.x = min.x > view.xMin ? view.xMin - min.x : max.x < view.xMax ? view.xMax - max.x : 0f;
+            }
+            if (m_Vertical)
+            {
+                offset.y = max.y < view.yMax ? view.yMax - max.y : min.y > view.yMin ? view.yMin - min.y : 0f;
+            }
+            return offset;
         }
     }
 }
