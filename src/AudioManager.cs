@@ -62,7 +62,7 @@ public class AudioManager : BaseManager<AudioManager>
 	}
 
 	/// <summary>
-	/// Clips are cached under the clip's own name. Unloadable names return null.
+	/// Clips are cached under the name they were asked by. Unloadable names return null.
 	/// </summary>
 	public AudioClip LoadSound(string name)
 	{
@@ -73,8 +73,11 @@ public class AudioManager : BaseManager<AudioManager>
 		AudioClip audioClip = Resources.Load<AudioClip>(Path.Combine("Sounds", name));
 		if (audioClip != null)
 		{
-			this.sounds.Add(audioClip.name, audioClip);
-			this.soundTimes.Add(audioClip, 0f);
+			this.sounds.Add(name, audioClip);
+			if (!this.soundTimes.ContainsKey(audioClip))
+			{
+				this.soundTimes.Add(audioClip, 0f);
+			}
 		}
 		return audioClip;
 	}

@@ -30,6 +30,15 @@ public class ConcertSkillUpgradeDisplayController : MonoBehaviour
         ObservableProperty<int>.GetGlobal(CurrentMapFarmFactorySkillManager.currentMapIdStr).AddObserver(OnCurrentMapIdChange);
         OnCurrentMapIdChange(ObservableProperty<int>.GetGlobal(CurrentMapFarmFactorySkillManager.currentMapIdStr).Value);
     }
+    private void OnDestroy()
+    {
+        ObservableProperty<int>.GetGlobal(CurrentMapFarmFactorySkillManager.currentMapTotalSkillLevelStr).RemoveObserver(OnCurrentMapTotalSkillLevelChange);
+        if (!string.IsNullOrEmpty(this.concertSkillName))
+        {
+            BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillLevel(this.concertSkillName).RemoveObserver(OnConcertSkillLevelChange);
+        }
+        ObservableProperty<int>.GetGlobal(CurrentMapFarmFactorySkillManager.currentMapIdStr).RemoveObserver(OnCurrentMapIdChange);
+    }
     private void OnCurrentMapIdChange(int value)
     {
         int totalSkillLevel = ObservableProperty<int>.GetGlobal(CurrentMapFarmFactorySkillManager.currentMapTotalSkillLevelStr).Value;

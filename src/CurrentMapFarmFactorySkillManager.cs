@@ -259,7 +259,7 @@ public class CurrentMapFarmFactorySkillManager : BaseManager<CurrentMapFarmFacto
     }
     public double GetAvgColorMultiplierByMapId(int mapId)
     {
-        int maxLevelColorId = GetCurrentMapSkillLevel(woolQuantity).Value / 25 + 1;
+        int maxLevelColorId = BaseManager<FarmFactorySkillManager>.instance.GetSkillLevel(woolQuantity + atMap + mapId) / 25 + 1;
         double[] colorPossibility = new double[maxLevelColorId];
         double[] colorMultipliers = new double[maxLevelColorId];
         for (int i = 0; i < maxLevelColorId; i++)

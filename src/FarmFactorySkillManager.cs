@@ -73,7 +73,7 @@ public class FarmFactorySkillManager : BaseManager<FarmFactorySkillManager>
                     for (int lineIier = 0; lineIier < lines.Length; lineIier++)
                     {
                         double value = 0;
-                        double.TryParse(lines[lineIier], out value);
+                        double.TryParse(lines[lineIier], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
                         skillFormulaDict[skillFormulas[i].skillName].skillEffectTable[lineIier] = value;
                     }
                 }
@@ -88,7 +88,7 @@ public class FarmFactorySkillManager : BaseManager<FarmFactorySkillManager>
                     for (int lineIier = 0; lineIier < lines.Length; lineIier++)
                     {
                         double value = 0;
-                        double.TryParse(lines[lineIier], out value);
+                        double.TryParse(lines[lineIier], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
                         skillFormulaDict[skillFormulas[i].skillName].skillCostTable[lineIier] = value;
                     }
                 }

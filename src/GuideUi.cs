@@ -39,6 +39,11 @@ public class GuideUi : MonoBehaviour
         thisStateStartTime = -10; //强制设置为开始状态
     }
 
+    private void OnDestroy()
+    {
+        ObservableProperty<double>.GetGlobal("WarehouseWoolAtMap0").RemoveObserver(OnMap0WoolChange);
+    }
+
     private void OnMap0WoolChange(double value)
     {
         if (value > 0)

@@ -81,15 +81,24 @@ public class SkillButton : MonoBehaviour {
 		BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillLevel(skillName).AddObserver(OnSkillLevelChange);
 		BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillCost(skillName).AddObserver(OnSkillCostChange);
 
+		// Forced false so the cost check below treats this as a fresh start and starts the arrow
+		// loop if coins cover the cost.
+		buttonWork = false;
 		OnSkillLevelChange(BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillLevel(skillName).Value);
 		OnSkillCostChange(BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillCost(skillName).Value);
 
 		ObservableProperty<double>.GetGlobal("DCoins").AddObserver(OnCoinChange);
 
-		// Forced false so the coin check below treats this as a fresh start and starts the arrow
-		// loop if coins cover the cost.
-		buttonWork = false;
 		OnCoinChange(ObservableProperty<double>.GetValue("DCoins"));
+	}
+
+	private void OnDestroy() {
+		if (string.IsNullOrEmpty(skillName)) {
+			return;
+		}
+		BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillLevel(skillName).RemoveObserver(OnSkillLevelChange);
+		BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillCost(skillName).RemoveObserver(OnSkillCostChange);
+		ObservableProperty<double>.GetGlobal("DCoins").RemoveObserver(OnCoinChange);
 	}
 
 	private bool ShowProgress(int level) {
@@ -157,7 +166,7 @@ public class SkillButton : MonoBehaviour {
 			skillCostText.text = "Max";
 		}
 
-		SetButtonInteractable(value <= ObservableProperty<double>.GetValue("DCoins"));
+		SetButtonInteractable(value >= 0 && value <= ObservableProperty<double>.GetValue("DCoins"));
 	}
 
 	[SkipRename]
@@ -186,7 +195,8 @@ public class SkillButton : MonoBehaviour {
 	}
 
 	private void OnCoinChange(double value) {
-		bool interactive = value >= BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillCost(skillName).Value;
+		double cost = BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillCost(skillName).Value;
+		bool interactive = cost >= 0 && value >= cost;
 
 		SetButtonInteractable(interactive);
 

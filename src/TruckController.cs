@@ -21,7 +21,7 @@ public class TruckController : EzPool<Truck, TruckController>
     [SerializeField]
     private float truckCountInSameScreen = 3; //在s级货车时，一个屏幕内小车数量, 该数量影响刷新时间
 
-    private void Start()
+    private void Awake()
     {
         truckSpeedBuffMultiplier = new FloatObservableProperty(1, string.Empty, false);
     }
@@ -43,6 +43,12 @@ public class TruckController : EzPool<Truck, TruckController>
 
         BaseManager<BuffManager>.instance.GetBuffEffect(0).AddObserver(OnTruckBuffChange);
         OnTruckBuffChange(BaseManager<BuffManager>.instance.GetBuffEffect(0).Value);
+    }
+
+    private void OnDisable()
+    {
+        BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillEffect("TrucksSpeed").RemoveObserver(OnCurrentMapTruckSpeedChange);
+        BaseManager<BuffManager>.instance.GetBuffEffect(0).RemoveObserver(OnTruckBuffChange);
     }
 
     private void OnTruckBuffChange(float value)

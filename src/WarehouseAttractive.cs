@@ -22,6 +22,10 @@ public class WarehouseAttractive : MonoBehaviour {
         OnAttractiveEffectChange(BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillEffect("Attraction").Value);
 	}
 
+	private void OnDestroy() {
+		BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillEffect("Attraction").RemoveObserver(OnAttractiveEffectChange);
+	}
+
 	private void OnAttractiveEffectChange(double value) {
 		// Vector3.Lerp clamps t, so an effect above 1 stays at maxLevelSize and one below 0 stays
 		// at minLevelSize.

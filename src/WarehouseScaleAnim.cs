@@ -22,7 +22,7 @@ public class WarehouseScaleAnim : Singleton<WarehouseScaleAnim>
         float startTime = Time.time;
         while (startTime + duration > Time.time)
         {
-            transform.localScale = Vector3.one * ((maxScale - minScale) * Mathf.Sin((Time.time - startTime) * Mathf.PI) + minScale);
+            transform.localScale = Vector3.one * ((maxScale - minScale) * Mathf.Sin((Time.time - startTime) / duration * Mathf.PI) + minScale);
             yield return new WaitForEndOfFrame();
         }
         transform.localScale = Vector3.one * (minScale);

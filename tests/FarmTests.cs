@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -246,6 +247,26 @@ public class FarmTests
         Assert.True(truck.Find("JetFire").gameObject.activeSelf);
     }
 
+    [Fact]
+    public void AReloadedFarmKeepsTheTruckBuffAndLeavesTheOldSceneAlone()
+    {
+        Host.StartFarm();
+        BuffManager.instance.WillAddBuff(BuffManager.truckSpeedBuff, 60, 1);
+        UnityHost.Step();
+        var warehouse = Object.FindObjectOfType<WarehouseAttractive>().transform;
+        var scale = warehouse.localScale;
+        var gate = Host.Find("FarmField/Decorations").transform.Find("BigGate").gameObject;
+        var mask = Host.Find("FarmCanvas/SkillList").transform.GetChild(0).Find("Mask").gameObject;
+
+        Host.LoadFarm();
+        Assert.Equal(2, TruckController.instance.truckSpeedBuffMultiplier.Value);
+        Skills.SetFakeSkillLevel("Attraction", 5);
+        DataManager.instance.GainCoins(25);
+        Assert.Equal(scale, warehouse.localScale);
+        Assert.False(gate.activeSelf);
+        Assert.True(mask.activeSelf);
+    }
+
     /// <summary>
     /// Sells 100 coins' worth, opens the collect panel and returns its button of that name.
     /// </summary>
@@ -299,15 +320,27 @@ public class FarmTests
         Skills.SetFakeSkillLevel("SpawnRate", 100);
         Assert.Equal(-2, Skills.UpgradeSkill("SpawnRate"));
         Assert.Equal("Max", button.Find("Cost").GetComponent<Text>().text);
+        // A maxed skill is never affordable.
+        Assert.True(button.Find("Mask").gameObject.activeSelf);
     }
 
     [Theory]
     [InlineData("SpawnRate", 10, 10)]
     [InlineData("WoolQuantity", 10, 6)]
     [InlineData("SuperSize", 3, 0.015)]
-    public void SkillEffectsComeFromTheirFormulaOrTable(string skill, int level, double effect)
+    [InlineData("SuperSize", 3, 0.015, "de-DE")]
+    public void SkillEffectsComeFromTheirFormulaOrTable(string skill, int level, double effect, string culture = "")
     {
-        Host.StartFarm();
+        var before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
+        try
+        {
+            Host.StartFarm();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = before;
+        }
         Skills.SetFakeSkillLevel(skill, level);
         double expected = skill == "SpawnRate" ? 5 * System.Math.Pow(0.98, level) : effect;
         Assert.Equal(expected, FarmFactorySkillManager.instance.GetSkillEffect(skill + "AtMap0"), 9);
@@ -423,6 +456,10 @@ public class FarmTests
     [Fact]
     public void SoundsAreThrottledPerClip()
     {
+        // A clip in a subfolder, loaded eagerly by its own name and asked for by its path.
+        string sub = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "Sounds", "Sub");
+        System.IO.Directory.CreateDirectory(sub);
+        System.IO.File.Copy(System.IO.Path.Combine(sub, "..", "collect.wav"), System.IO.Path.Combine(sub, "ding.wav"), true);
         Host.StartFarm();
         // A clip counts as played at time 0.
         UnityHost.Run(0.1f);
@@ -433,6 +470,11 @@ public class FarmTests
         UnityHost.Run(0.1f);
         AudioManager.instance.PlaySound("collect");
         Assert.Equal(2, PlayedSounds().Count(c => c.name == "collect"));
+        AudioManager.instance.PlaySound("Sub/ding");
+        UnityHost.Run(0.1f);
+        AudioManager.instance.PlaySound("Sub/ding");
+        Assert.Equal(2, PlayedSounds().Count(c => c.name == "ding"));
+        System.IO.Directory.Delete(sub, true);
     }
 
     [Fact]
