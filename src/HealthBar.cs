@@ -170,11 +170,12 @@ public class HealthBar : MonoBehaviour
             return;
         }
         recover = Mathf.Abs(recover);
-        // hp not to exceed max hp
-        if (hp + recover <= maxHP) {
+        // hp stays under max hp, else it fills up to max hp and is full
+        if (hp + recover < maxHP) {
             hp += recover;
         } else {
             hp = maxHP;
+            onFull.Invoke();
         }
         
         if (state == State.Hurt) {

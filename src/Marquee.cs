@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -72,7 +73,8 @@ public class Marquee : MonoBehaviour
 			Destroy( lightParent.GetChild( i ).gameObject );
 		}
 		
-		lights = lightParent.GetComponentsInChildren<MarqueeLight>();
+		// Surplus children are destroyed only at the frame's end, so they are left out here.
+		lights = lightParent.GetComponentsInChildren<MarqueeLight>().Take( numOfLights ).ToArray();
 		foreach (var state in lightStates)
 		{
 			// Each state's index must lie between 0 and the light count minus one.

@@ -4,13 +4,21 @@ using UnityEngine;
 
 public class RandomComparer<T> : IComparer<T>
 {
-    private static readonly int[] vs = new [] { -1, 0, +1 };
+    private readonly Dictionary<T, float> keys = new Dictionary<T, float>();
     
     /// <summary>
-    /// Ignores both arguments and returns -1, 0 or +1 at random.
+    /// Orders by a random key that each item gets on first sight, so a sort sees one consistent, uniform order.
+    /// A new comparer gives a new order.
     /// </summary>
     public int Compare(T x, T y)
     {
-        return vs[Random.Range(0, vs.Length)];
+        return Key(x).CompareTo(Key(y));
+    }
+
+    private float Key(T item)
+    {
+        float key;
+        if (!keys.TryGetValue(item, out key)) keys[item] = key = Random.value;
+        return key;
     }
 }

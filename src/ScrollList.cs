@@ -375,11 +375,17 @@ public class ScrollList : MonoBehaviour {
                 } else {
                     contentLayoutGroup.padding.right -= (int)itemOffset.x;
                 }
+                if (rectTransform != content) {
+                    rectTransform.sizeDelta = rectTransform.sizeDelta.OffsetX(-itemOffset.x);
+                }
             } else if (scrollRect.vertical) {
                 if (direction.y < 0) {
                     contentLayoutGroup.padding.top -= (int)itemOffset.y;
                 } else {
                     contentLayoutGroup.padding.bottom -= (int)itemOffset.y;
+                }
+                if (rectTransform != content) {
+                    rectTransform.sizeDelta = rectTransform.sizeDelta.OffsetY(-itemOffset.y);
                 }
             }
         }
@@ -390,7 +396,7 @@ public class ScrollList : MonoBehaviour {
     }
 
     public bool CanScrollForward() {
-        return currentIndex < itemCount - 1;
+        return currentIndex < content.childCount - 1;
     }
 
     public void ScrollBackward() {

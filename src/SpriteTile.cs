@@ -24,12 +24,11 @@ public class SpriteTile : MonoBehaviour
 	/// </summary>
 	private void UpdateTiles(bool enabled)
 	{
-		Vector3 size = this.spriteRenderer.sprite.bounds.size;
 		float num = (!enabled) ? 1f : this.tilesX;
 		float num2 = (!enabled) ? 1f : this.tilesY;
-		// Scale is sprite size times tile count. For example, a 2x1 sprite with tilesX 3 becomes 6
-		// units wide and 1 high.
-		base.transform.localScale = new Vector3(size.x * num, size.y * num2, 1f);
+		// Scale is the tile count, as the sprite already has its size. For example, a 2x1 sprite with
+		// tilesX 3 becomes 6 units wide and 1 high.
+		base.transform.localScale = new Vector3(num, num2, 1f);
 		MaterialPropertyBlock materialPropertyBlock = new MaterialPropertyBlock();
 		this.spriteRenderer.GetPropertyBlock(materialPropertyBlock);
 		materialPropertyBlock.SetFloat("_RepeatX", num);

@@ -39,6 +39,11 @@ public class TestGridItem : ScrollListItem
     {
         base.Unload();
 
+        if (button != null)
+        {
+            button.onClick.RemoveListener(OnClick);
+        }
+
         Sprite sprite = thumbImage.sprite;
         if (sprite != null)
         {

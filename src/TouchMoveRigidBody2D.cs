@@ -100,7 +100,7 @@ public class TouchMoveRigidBody2D : MonoBehaviour
         target.velocity = initVelocity;
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
@@ -115,27 +115,27 @@ public class TouchMoveRigidBody2D : MonoBehaviour
         }
         else if (Input.GetMouseButton(0))
         {
-            // Pointer movement since the previous physics step, as lastPos is refreshed at the end
-            // of each FixedUpdate.
+            // Pointer movement since the previous frame, as lastPos is refreshed at the end of each
+            // Update.
             Vector2 offset = touchPos - lastPos;
 
             switch (mode)
             {
                 case Mode.Horizontal:
-                    // Dividing by fixedDeltaTime gives the velocity that covers the step's
-                    // displacement in one step. Example: 0.1 units, 0.02 s step, speed 1 gives 5
+                    // Dividing by deltaTime gives the velocity that covers the frame's
+                    // displacement in one frame. Example: 0.1 units, 0.02 s frame, speed 1 gives 5
                     // units/s. Only x is written.
-                    target.velocity = target.velocity.NewX(Mathf.Abs(offset.x) > touchSlop ?offset.x/Time.fixedDeltaTime*speed :0);
+                    target.velocity = target.velocity.NewX(Mathf.Abs(offset.x) > touchSlop ?offset.x/Time.deltaTime*speed :0);
                     break;
                 case Mode.Vertical:
                     // Only y is driven; x keeps whatever physics gave it.
-                    target.velocity = target.velocity.NewY(Mathf.Abs(offset.y) > touchSlop ? offset.y / Time.fixedDeltaTime * speed : 0);
+                    target.velocity = target.velocity.NewY(Mathf.Abs(offset.y) > touchSlop ? offset.y / Time.deltaTime * speed : 0);
                     break;
 
                 case Mode.Both:
                     // Below touchSlop the body is stopped outright, so holding the finger still
                     // halts it.
-                    target.velocity = offset.magnitude > touchSlop ? offset / Time.fixedDeltaTime * speed : Vector2.zero;
+                    target.velocity = offset.magnitude > touchSlop ? offset / Time.deltaTime * speed : Vector2.zero;
                     break;
             }
 

@@ -152,6 +152,13 @@ public class ToolkitDemoSceneTests
         Assert.Equal(-1f, move.target.velocity.y);
         Mouse(new Vector3(0.1f, 0.5f, 0f), false, 0.02f);
         Assert.Equal(new Vector2(0f, -1f), move.target.velocity);
+        // Touches are read each frame, whether it runs two physics steps or none.
+        Mouse(Vector3.zero, true, 0.02f);
+        Mouse(new Vector3(0.1f, 0f, 0f), true, 0.04f);
+        Assert.Equal(2.5f, move.target.velocity.x, 3);
+        Mouse(new Vector3(0.2f, 0f, 0f), true, 0.02f);
+        Mouse(new Vector3(0.2f, 0f, 0f), false, 0.005f);
+        Assert.Equal(0f, move.target.velocity.x);
     }
 
     // ---- T10: layout and visuals ----
@@ -227,6 +234,11 @@ public class ToolkitDemoSceneTests
         Assert.Equal("0100", on());
         UnityHost.Run(1.5f);
         Assert.Equal("1000", on());   // wraps round
+        marquee.numOfLights = 3;   // the surplus light goes, and the step wraps after the third
+        UnityHost.Step();
+        lights = ring.GetComponentsInChildren<MarqueeLight>();
+        UnityHost.Run(1.5f);
+        Assert.Equal("100", on());
     }
 
     [Fact]
@@ -245,9 +257,9 @@ public class ToolkitDemoSceneTests
         renderer.GetPropertyBlock(block);
         Assert.Equal(1f, block.GetFloat("_Outline"));
         Assert.Equal(3f, block.GetFloat("_RepeatX"));
-        Assert.Equal(new Vector3(6f, 1f, 1f), sprite.transform.localScale);
+        Assert.Equal(new Vector2(6f, 1f), (Vector2)renderer.bounds.size);   // three tiles of 2x1
         tile.enabled = false;
-        Assert.Equal(new Vector3(2f, 1f, 1f), sprite.transform.localScale);
+        Assert.Equal(new Vector2(2f, 1f), (Vector2)renderer.bounds.size);
         Mouse(new Vector3(2f, 2f, 0f), true);   // a press beside the sprite leaves it
         Mouse(new Vector3(2f, 2f, 0f), false);
         Assert.Equal(Color.red, renderer.color);

@@ -266,12 +266,24 @@ public class ToolkitTests
     }
 
     [Fact]
-    public void RandomComparer_GivesEveryOrderingAtRandom()
+    public void RandomComparer_ShufflesInOneConsistentUniformOrder()
     {
         Host.Start();
         var comparer = new RandomComparer<string>();
-        var seen = new HashSet<int>();
-        for (int i = 0; i < 300; i++) seen.Add(comparer.Compare("a", "a"));
-        Assert.Equal(new[] { -1, 0, 1 }, seen.OrderBy(v => v));
+        Assert.Equal(0, comparer.Compare("a", "a"));
+        Assert.Equal(-comparer.Compare("a", "b"), comparer.Compare("b", "a"));
+        var counts = new Dictionary<string, int>();
+        for (int i = 0; i < 600; i++)
+        {
+            var list = new List<string> { "a", "b", "c" };
+            list.Sort(new RandomComparer<string>());
+            string order = string.Concat(list);
+            counts[order] = counts.TryGetValue(order, out int n) ? n + 1 : 1;
+        }
+        Assert.Equal(6, counts.Count);
+        Assert.All(counts.Values, n => Assert.InRange(n, 60, 140));   // about 100 each
+        var many = Enumerable.Range(0, 1000).ToList();
+        many.Sort(new RandomComparer<int>());
+        Assert.Equal(Enumerable.Range(0, 1000), many.OrderBy(v => v));
     }
 }

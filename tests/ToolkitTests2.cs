@@ -76,11 +76,13 @@ public class ToolkitTests2
     {
         Host.Start();
         var bar = HealthBarDemo(new GameObject("Canvas", typeof(RectTransform), typeof(Canvas)).transform);
-        int deaths = 0;
+        int deaths = 0, fulls = 0;
         bar.onDead.AddListener(() => deaths++);
+        bar.onFull.AddListener(() => fulls++);
         bar.SetHP(90f, 100f);
         bar.Heal(-30f);
         Assert.Equal(100f, bar.hp);
+        Assert.Equal(1, fulls);
         bar.Hurt(40f);
         bar.Heal(10f);
         Assert.Equal(0.7f, bar.primaryBar.fillAmount, 3);
@@ -105,8 +107,9 @@ public class ToolkitTests2
         return rect;
     }
 
-    /// <summary>A scroll view of 350x350 at the screen centre that snaps items to its first row or column.</summary>
-    static ScrollList ScrollView(string itemPrefab, string layout, int itemCount)
+    /// <summary>A scroll view of 350x350 at the screen centre that snaps items to its first row or column; wrapped, the
+    /// scroll rect moves a holder of the items' content, sized to hold five items.</summary>
+    static ScrollList ScrollView(string itemPrefab, string layout, int itemCount, bool wrapped = false)
     {
         bool horizontal = layout == "horizontal";
         var start = horizontal ? new Vector2(0f, 0.5f) : new Vector2(0.5f, 1f);
@@ -115,7 +118,9 @@ public class ToolkitTests2
         Rect(view, new Vector2(0.5f, 0.5f), new Vector2(0.5f, 0.5f), Vector2.zero, new Vector2(350f, 350f));
         var viewport = UI("Viewport", view.transform, typeof(Image));
         Rect(viewport, new Vector2(0.5f, 0.5f), new Vector2(0.5f, 0.5f), Vector2.zero, new Vector2(350f, 350f));
-        var content = UI("Content", viewport.transform, layout == "grid" ? typeof(GridLayoutGroup)
+        var holder = wrapped ? UI("Holder", viewport.transform) : viewport;
+        if (wrapped) Rect(holder, start, start, Vector2.zero, new Vector2(350f, 540f));
+        var content = UI("Content", holder.transform, layout == "grid" ? typeof(GridLayoutGroup)
             : horizontal ? typeof(HorizontalLayoutGroup) : typeof(VerticalLayoutGroup), typeof(ContentSizeFitter));
         Rect(content, start, start, Vector2.zero, new Vector2(350f, 350f));
         var snap = UI("SnapCenter", viewport.transform);
@@ -139,7 +144,7 @@ public class ToolkitTests2
         scrollRect.horizontal = horizontal;
         scrollRect.vertical = !horizontal;
         scrollRect.viewport = (RectTransform)viewport.transform;
-        scrollRect.content = (RectTransform)content.transform;
+        scrollRect.content = (RectTransform)(wrapped ? holder : content).transform;
         var list = view.GetComponent<ScrollList>();
         list.itemPrefab = Resources.Load<GameObject>("Items/" + itemPrefab);
         list.content = (RectTransform)content.transform;
@@ -147,7 +152,7 @@ public class ToolkitTests2
         list.itemCount = itemCount;
         list.backwardButton = Button<Button>("Backward", canvas, b => b.onClick.AddListener(list.ScrollBackward));
         list.forwardButton = Button<Button>("Forward", canvas, b => b.onClick.AddListener(list.ScrollForward));
-        foreach (var go in new[] { viewport, content, snap, view }) go.SetActive(true);
+        foreach (var go in new[] { viewport, holder, content, snap, view }) go.SetActive(true);
         return list;
     }
 
@@ -159,14 +164,16 @@ public class ToolkitTests2
     }
 
     [Theory]
-    [InlineData("TestListItem", "vertical")]
-    [InlineData("TestGridItem", "horizontal")]
-    public void ScrollList_FillsSnapsScrollsAndRecyclesItems(string itemPrefab, string layout)
+    [InlineData("TestListItem", "vertical", false)]
+    [InlineData("TestGridItem", "horizontal", false)]
+    [InlineData("TestListItem", "vertical", true)]
+    public void ScrollList_FillsSnapsScrollsAndRecyclesItems(string itemPrefab, string layout, bool wrapped)
     {
         Host.Start();
-        var list = ScrollView(itemPrefab, layout, 10);
+        var list = ScrollView(itemPrefab, layout, 10, wrapped);
+        var moved = list.GetComponent<ScrollRect>().content;
         var forward = layout == "horizontal" ? new Vector2(-250f, 0f) : new Vector2(0f, 250f);
-        Func<float> scrolled = () => Vector2.Dot(list.content.anchoredPosition, forward) / 250f;
+        Func<float> scrolled = () => Vector2.Dot(moved.anchoredPosition, forward) / 250f;
         UnityHost.Run(1f);
         Assert.Equal("1,2,3,4,5", Names(list.content));
         if (itemPrefab == "TestListItem")
@@ -209,6 +216,8 @@ public class ToolkitTests2
         UnityHost.Run(1f);
         Assert.Equal("4,5,6,7,8", Names(list.content));
         Assert.Equal(330f, scrolled(), 0);
+        // The moved rect grows and shrinks with the recycling, whatever holds the items.
+        Assert.Equal(list.content.sizeDelta, moved.sizeDelta);
     }
 
     [Fact]

@@ -89,6 +89,8 @@ namespace TestDataDriven
 
         public virtual void OnHit(float damage)
         {
+            if (dead) return;
+
             Singleton<PunchSpawner>.GetInstance().Spawn(hitPoistion);
             Singleton<HurtTextSpawner>.GetInstance().Spawn((Vector3)worldRect.center, damage);
 
