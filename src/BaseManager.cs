@@ -37,12 +37,13 @@ public class BaseManager<T> : MonoBehaviour where T : BaseManager<T>
 	}
 
 	/// <summary>
-	/// The first instance becomes the singleton, survives scene loads and runs Initialize once.
+	/// The first instance (also one that instance found before its Awake) becomes the singleton,
+	/// survives scene loads and runs Initialize once.
 	/// Later copies destroy themselves.
 	/// </summary>
 	private void Awake()
 	{
-		if (BaseManager<T>._instance == null)
+		if (BaseManager<T>._instance == null || BaseManager<T>._instance == this)
 		{
 			BaseManager<T>._instance = (this as T);
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);

@@ -38,6 +38,7 @@ public class DailyRewardsItem : RewardPackItem
     {
         base.Unload();
 
+        claimButton.onClick.RemoveListener(Claim);
         dailyRewards.claimed.RemoveObserver(UpdateClaimButton);
         CheckInManager.instance.checkInDays.RemoveObserver(UpdateClaimButton);
         if (coverImage != null)

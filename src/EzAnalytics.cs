@@ -225,7 +225,7 @@ public class EzAnalytics
     public static void Earn(string name, double count, string reason)
     {
         FALogEvent(EventEarnVirtualCurrency, new Parameter(ParameterVirtualCurrencyName, name), new Parameter(ParameterValue, count), new Parameter("Reason", reason));
-        GALogEvent("Earn", name, reason, System.Convert.ToInt64(count));
+        GALogEvent("Earn", name, reason, count < long.MaxValue ? System.Convert.ToInt64(count) : long.MaxValue);
         GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, name, System.Convert.ToSingle(count), reason, string.Empty);
 
     }
@@ -233,7 +233,7 @@ public class EzAnalytics
     public static void Spend(string name, double count, string item)
     {
         FALogEvent(EventSpendVirtualCurrency, new Parameter(ParameterItemName, item), new Parameter(ParameterVirtualCurrencyName, name), new Parameter(ParameterValue, count));
-        GALogEvent("Spend", name, item, System.Convert.ToInt64(count));
+        GALogEvent("Spend", name, item, count < long.MaxValue ? System.Convert.ToInt64(count) : long.MaxValue);
         GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Sink, name, System.Convert.ToSingle(count), item, string.Empty);
     }
 

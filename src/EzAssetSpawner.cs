@@ -72,19 +72,21 @@ public class EzAssetSpawner : Singleton<EzAssetSpawner>
     {
         if (!IsCached(url, name))
         {
-            if (onComplete != null)
-                onCached.AddListener(onComplete);
-
-            if (onProgress != null)
-                onCacheProgress.AddListener(onProgress);
-
-            StartCoroutine(AssetBundleLoader.DownloadObjectFromAssetBundle<GameObject>(url, name, 0, OnComplete, OnError, OnProgress));
+            // This call's callbacks hear only its own download; a failed one completes with null.
+            StartCoroutine(AssetBundleLoader.DownloadObjectFromAssetBundle<GameObject>(url, name, 0,
+                (prefab, prefabUrl, prefabName) => { OnComplete(prefab, prefabUrl, prefabName); if (onComplete != null) onComplete(prefab); },
+                (error) => { OnError(error); if (onComplete != null) onComplete(null); },
+                (progress) => { OnProgress(progress); if (onProgress != null) onProgress(progress); }));
+        }
+        else if (onComplete != null)
+        {
+            onComplete(GetCachedPrefab(url, name));
         }
     }
 
     void OnComplete(GameObject prefab, string url, string name)
     {
-        prefabs.Add(GetKeyOfPrefab(url, name), prefab);
+        prefabs[GetKeyOfPrefab(url, name)] = prefab;
 
         onCached.Invoke(prefab);
     }

@@ -112,7 +112,7 @@ public class FarmFactoryDataManager : BaseManager<FarmFactoryDataManager>
             if (Time.realtimeSinceStartup - interstitialTime > EzRemoteConfig.adShowTimeInterval || (gameOverTimes >= EzRemoteConfig.adShowFirst && (gameOverTimes - EzRemoteConfig.adShowFirst) % EzRemoteConfig.adShowInterval == 0))
             {
                 interstitialTime = Time.realtimeSinceStartup;
-                return EzAds.ShowInterstitial();
+                return EzAds.ShowInterstitial(next);
             }
         }
         return false;

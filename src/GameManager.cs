@@ -139,8 +139,8 @@ public class GameManager : BaseManager<GameManager>
     public bool CheckRevive()
     {
         if (Time.realtimeSinceStartup - gameStartTime > EzRemoteConfig.reviveMinTime
-            && (EzRemoteConfig.reviveMaxCount == 0 || reviveCount++ < EzRemoteConfig.reviveMaxCount)
-            && EzAds.IsRewardedVideoReady())
+            && EzAds.IsRewardedVideoReady()
+            && (EzRemoteConfig.reviveMaxCount == 0 || reviveCount++ < EzRemoteConfig.reviveMaxCount))
         {
             OpenRevive();
             return true;
@@ -163,7 +163,7 @@ public class GameManager : BaseManager<GameManager>
                     && (gameOverTimes - EzRemoteConfig.adShowFirst) % EzRemoteConfig.adShowInterval == 0))
         {
             interstitialTime = Time.realtimeSinceStartup;
-            return EzAds.ShowInterstitial(null);
+            return EzAds.ShowInterstitial(next);
         }
         return false;
     }

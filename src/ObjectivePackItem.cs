@@ -18,6 +18,7 @@ public class ObjectivePackItem : MonoBehaviour
                 if (objectiveItem != null)
                 {
                     objectiveItem.name = (i + 1).ToString();
+                    objectiveItem.gameObject.SetActive(true);
                     objectiveItem.Load(objectives[i]);
                 }
             }
@@ -32,6 +33,12 @@ public class ObjectivePackItem : MonoBehaviour
                 }
             }
         }
+
+        // Children beyond the objectives show none, so they hide until a later Load needs them.
+        for (int i = objectives.Length; i < parent.childCount; i++)
+        {
+            parent.GetChild(i).gameObject.SetActive(false);
+        }
     }
 
     public virtual void Unload()
@@ -41,7 +48,7 @@ public class ObjectivePackItem : MonoBehaviour
         for (int i = 0; i < parent.childCount; i++)
         {
             ObjectiveItem objectiveItem = parent.GetChild(i).GetComponent<ObjectiveItem>();
-            if (objectiveItem != null)
+            if (objectiveItem != null && objectiveItem.gameObject.activeSelf)
             {
                 objectiveItem.Unload();
             }

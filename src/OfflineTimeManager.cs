@@ -18,6 +18,9 @@ public class OfflineTimeManager : BaseManager<OfflineTimeManager>
     // updating offline time flag
     private bool updatingOfflineTime = false;
 
+    // the time the game has run since the online time was last updated, which is not offline
+    private float runningTime = 0;
+
     public DateTimePersistentProperty onlineTime { get; private set; }
     public DateTimePersistentProperty lastOnlineTime { get; private set; }
 
@@ -49,6 +52,7 @@ public class OfflineTimeManager : BaseManager<OfflineTimeManager>
 
     void Update()
     {
+        runningTime += Time.unscaledDeltaTime;
         updateTime += Time.unscaledDeltaTime;
         if (updateTime >= updateInterval)
         {
@@ -90,11 +94,13 @@ public class OfflineTimeManager : BaseManager<OfflineTimeManager>
             //update online time
             onlineTime.Value = dateTime;
 
-            // check last online time
-            if (onlineTime.Value > lastOnlineTime.Value)
+            // check last online time, less the time the game has run since
+            var running = TimeSpan.FromSeconds(runningTime);
+            runningTime = 0;
+            if (onlineTime.Value - lastOnlineTime.Value > running)
             {
                 //calculate offline time
-                offlineTime.Value = onlineTime.Value - lastOnlineTime.Value;
+                offlineTime.Value = onlineTime.Value - lastOnlineTime.Value - running;
 
                 Debug.Log("offline time:" + offlineTime.Value);
 

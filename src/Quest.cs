@@ -141,6 +141,7 @@ public class Quest : IObjective
     {
         foreach (var objective in objectives)
         {
+            objective.objective.completed.RemoveAllObservers();
             objective.objective.progress.RemoveAllObservers();
         }
         completed.RemoveAllObservers();

@@ -30,7 +30,7 @@ public class SceneManager : BaseManager<SceneManager>
     {
         if (currentScene != name)
         {
-            LoadScene(name, false);
+            LoadScene(name, useLoadingScreen);
         }
     }
 

@@ -181,14 +181,21 @@ public class CoreTests
         UnityHost.Online = true;
         UnityHost.Step(60f);
         UnityHost.Step();
-        Assert.Equal(480, ObservableProperty<TimeSpan>.GetValue("OfflineEarningsTime").TotalMinutes, 0);
+        // The minute the game ran while it waited is not offline.
+        Assert.Equal(479, ObservableProperty<TimeSpan>.GetValue("OfflineEarningsTime").TotalMinutes, 0);
     }
 
     [Fact]
     public void Levels_KeepTheBestOfEachStatAndUnlockUpToTheLast()
     {
         Host.Start();
-        var levels = LevelManager.instance;
+        // The scene's manager, found by a panel's Awake before its own, is still set up.
+        var scene = new GameObject("Scene");
+        scene.SetActive(false);
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Panels/LevelCompletePanel"), scene.transform);
+        var levels = UnityEngine.Object.Instantiate(Resources.Load<LevelManager>("LevelManager"), scene.transform);
+        scene.SetActive(true);
+        Assert.Same(levels, LevelManager.instance);
         levels.UpdateScoreOfLevel(2, 10);
         levels.UpdateStarsOfLevel(2, 3);
         levels.UpdateTimeOfLevel(2, 30);

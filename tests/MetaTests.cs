@@ -152,8 +152,13 @@ public class MetaTests
         Assert.Equal("+100", Text(panel, "Days/1/Rewards/1/Count"));
         Assert.False(Child(panel, "Days/2/ClaimButton").activeSelf);
 
+        // Loaded again, the day's claim still opens one reward panel.
+        var day = Child(panel, "Days/1").GetComponent<DailyRewardsItem>();
+        day.Unload();
+        day.Load(0);
         var claim = Child(panel, "Days/1/ClaimButton");
         Assert.True(UnityHost.Click(claim));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<RewardPanel>());
         Assert.True(UnityHost.Click(Child(Opened("RewardPanel"), "ClaimButton")));
         Assert.Equal(100, DataManager.instance.dCoins.Value);
         Assert.Equal("Claimed", claim.GetComponentInChildren<Text>().text);
@@ -180,6 +185,8 @@ public class MetaTests
         objective.descText = UI("Desc", objective.transform, typeof(Text)).GetComponent<Text>();
         objective.progressText = UI("Progress", objective.transform, typeof(Text)).GetComponent<Text>();
         objective.progressBar = UI("Bar", objective.transform, typeof(Image)).GetComponent<Image>();
+        // A spare child beyond the quest's one objective holds none to unload.
+        UI("Spare", item.objectivePack.transform, typeof(ObjectiveItem));
         item.rewardPack = UI("Rewards", item.transform, typeof(RewardPackItem)).GetComponent<RewardPackItem>();
         item.rewardPack.rewardItemPrefab = Resources.Load<GameObject>("Items/RewardItem");
         item.claimButton = UI("Claim", item.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
@@ -220,7 +227,8 @@ public class MetaTests
     public void OfflineEarnings_TurnTheTimeAwayIntoCoins()
     {
         Host.Start();
-        SaveDate("OnlineTime", DateTime.Now.AddHours(-2));
+        // Two hours away, and a moment for the frames the game runs before the network time answers.
+        SaveDate("OnlineTime", DateTime.Now.AddHours(-2).AddSeconds(-0.05));
         Host.LoadFarm();
         var earnings = UI("OfflineEarnings", Canvas(), typeof(TestOfflineEarnings)).GetComponent<TestOfflineEarnings>();
         earnings.earningsText = UI("Text", earnings.transform, typeof(Text)).GetComponent<Text>();
@@ -235,8 +243,8 @@ public class MetaTests
         UnityHost.Step();
         Assert.Equal("0", earnings.earningsText.text);
 
-        // A pause counts the hour since the last update into the earnings.
-        OfflineTimeManager.instance.onlineTime.Value = DateTime.Now.AddHours(-1);
+        // A pause counts the time since the last update, less the frames the game ran, into the earnings.
+        OfflineTimeManager.instance.onlineTime.Value = DateTime.Now.AddMinutes(-61);
         UnityHost.Pause(true);
         UnityHost.Run(0.1f);
         Assert.Equal("6K", earnings.earningsText.text);

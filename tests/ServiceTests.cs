@@ -121,6 +121,9 @@ public class ServiceTests
 
         Assert.Equal(new[] { false, true, true, false, true }, shown);
         Assert.True(Panel.IsOpened(nameof(GameOverPanel)));
+        bool closed = false;
+        Assert.True(GameManager.instance.CheckAds(() => closed = true));
+        Assert.True(closed);
     }
 
     [Theory]
@@ -133,13 +136,15 @@ public class ServiceTests
         DataManager.instance.noAds.Value = bought;
         var farm = FarmFactoryDataManager.instance;
 
+        int closed = 0;
         var at = Enumerable.Range(0, 8).Where(n =>
         {
             farm.gameOverTimes = n;
-            return farm.CheckAds();
-        });
+            return farm.CheckAds(() => closed++);
+        }).ToList();
 
         Assert.Equal(shown, string.Join(",", at));
+        Assert.Equal(at.Count, closed);
     }
 
     // S3
@@ -330,6 +335,9 @@ public class ServiceTests
         DataManager.instance.EarnCoins(5, "Test");
         Assert.True(Host.Logged("GoogleAnalyticsV4 event: Earn / ICoins / Test / 5"));
         Assert.True(Host.Logged("GameAnalytics resource event: Source 5 ICoins (Test )"));
+        DataManager.instance.GainCoins(1e20, "Test");
+        DataManager.instance.CostCoins(1e20, "Test");
+        Assert.True(Host.Logged("GoogleAnalyticsV4 event: Spend / DCoins / Test / 9223372036854775807"));
 
         Debug.LogError("A truck is lost");
         Assert.True(Host.Logged("Crashlytics custom exception erro: A truck is lost"));
@@ -372,13 +380,20 @@ public class ServiceTests
         var spawner = EzAssetSpawner.instance;
         GameObject cached = null;
         var progress = new List<float>();
+        var calls = new List<string>();
+        string fileUrl = new Uri(Data("Bundle")).AbsoluteUri;
 
         spawner.Cache(Data("Bundle"), "Barn", prefab => cached = prefab, progress.Add);
-        spawner.Cache(Data("NoBundle"), "Barn");
+        spawner.Cache(Data("NoBundle"), "Barn", prefab => calls.Add("failed " + (prefab == null)));
+        spawner.Cache(fileUrl, "Barn", prefab => calls.Add("first " + (prefab == spawner.GetCachedPrefab(fileUrl, "Barn"))));
+        spawner.Cache(fileUrl, "Barn", prefab => calls.Add("second " + (prefab == spawner.GetCachedPrefab(fileUrl, "Barn"))));
         UnityHost.Run(0.1f);
+        spawner.Cache(Data("Bundle"), "Barn", prefab => calls.Add("cached " + (prefab == cached)));
 
         Assert.Equal("Barn", cached.name);
-        Assert.Contains(1f, progress);
+        Assert.Same(cached, spawner.GetCachedPrefab(Data("Bundle"), "Barn"));
+        Assert.Equal(new[] { "failed True", "first True", "second True", "cached True" }, calls);
+        Assert.Equal(new[] { 0f, 1f }, progress);
         var barn = spawner.Spawn<BoxCollider>(Data("Bundle"), "Barn");
         Assert.Equal(new Vector3(4, 2, 3), barn.size);
         Assert.Same(barn, UnityEngine.Object.FindObjectOfType<BoxCollider>());
