@@ -50,10 +50,10 @@ public class AudioManager : BaseManager<AudioManager>
 	/// </summary>
 	private void LoadSounds()
 	{
-		AudioClip[] array = Resources.LoadAll<AudioClip>("Sounds");
+		AudioClip[] clips = Resources.LoadAll<AudioClip>("Sounds");
 		this.sounds = new Dictionary<string, AudioClip>();
 		this.soundTimes = new Dictionary<AudioClip, float>();
-		foreach (AudioClip audioClip in array)
+		foreach (AudioClip audioClip in clips)
 		{
 			this.sounds.Add(audioClip.name, audioClip);
 			this.soundTimes.Add(audioClip, 0f);

@@ -78,9 +78,9 @@ public class FarmFactoryDataManager : BaseManager<FarmFactoryDataManager>
         }
         else
         {
-            double temp = warehouseWoolAtMap[currentMapId].Value;
+            double remainingWool = warehouseWoolAtMap[currentMapId].Value;
             warehouseWoolAtMap[currentMapId].Value = 0d;
-            return temp;
+            return remainingWool;
         }
     }
 

@@ -70,11 +70,11 @@ public class FarmFactorySkillManager : BaseManager<FarmFactorySkillManager>
                     string[] lines = textAsset.ToString().Replace("\r", string.Empty).Split('\n');
                     Resources.UnloadAsset(textAsset);
                     skillFormulaDict[skillFormulas[i].skillName].skillEffectTable = new double[lines.Length];
-                    for (int lineIier = 0; lineIier < lines.Length; lineIier++)
+                    for (int lineIndex = 0; lineIndex < lines.Length; lineIndex++)
                     {
                         double value = 0;
-                        double.TryParse(lines[lineIier], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
-                        skillFormulaDict[skillFormulas[i].skillName].skillEffectTable[lineIier] = value;
+                        double.TryParse(lines[lineIndex], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+                        skillFormulaDict[skillFormulas[i].skillName].skillEffectTable[lineIndex] = value;
                     }
                 }
                 //載入消耗表檔案
@@ -85,11 +85,11 @@ public class FarmFactorySkillManager : BaseManager<FarmFactorySkillManager>
                     string[] lines = textAsset.ToString().Replace("\r", string.Empty).Split('\n');
                     Resources.UnloadAsset(textAsset);
                     skillFormulaDict[skillFormulas[i].skillName].skillCostTable = new double[lines.Length];
-                    for (int lineIier = 0; lineIier < lines.Length; lineIier++)
+                    for (int lineIndex = 0; lineIndex < lines.Length; lineIndex++)
                     {
                         double value = 0;
-                        double.TryParse(lines[lineIier], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
-                        skillFormulaDict[skillFormulas[i].skillName].skillCostTable[lineIier] = value;
+                        double.TryParse(lines[lineIndex], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+                        skillFormulaDict[skillFormulas[i].skillName].skillCostTable[lineIndex] = value;
                     }
                 }
             }
@@ -224,13 +224,13 @@ public class FarmFactorySkillManager : BaseManager<FarmFactorySkillManager>
             if (level >= skillFormualParts[i].startLevel)
             {
                 SkillFormualPart skillFormualPart = skillFormualParts[i];
-                double temp = 0;
-                temp += skillFormualPart.mulPow * Math.Pow(skillFormualPart.powBase, level);
+                double result = 0;
+                result += skillFormualPart.mulPow * Math.Pow(skillFormualPart.powBase, level);
                 for (int j = 0; j < skillFormualPart.mul.Length; j++)
                 {
-                    temp += skillFormualPart.mul[j] * Math.Pow(level, skillFormualPart.pow[j]);
+                    result += skillFormualPart.mul[j] * Math.Pow(level, skillFormualPart.pow[j]);
                 }
-                return temp;
+                return result;
             }
         }
         Debug.LogError("Skill at level:" + level + " Error, not suitable formula part");
