@@ -123,11 +123,11 @@ public class GuideUi : MonoBehaviour
                 break;
             case 1:
                 //滑动指引状态
-                var firstGeneratePos = GetFirstGenerateScreenPos();
-                var innerWarehousePos = GetInnerhouseScreenPos();
+                var firstGenerateScreenPos = GetFirstGenerateScreenPos();
+                var innerWarehouseScreenPos = GetInnerhouseScreenPos();
                 var nowRate = (Time.realtimeSinceStartup - thisStateStartTime) / timeDurations[1];
 
-                slideImage.transform.position = Vector3.Lerp(firstGeneratePos, innerWarehousePos, nowRate);
+                slideImage.transform.position = Vector3.Lerp(firstGenerateScreenPos, innerWarehouseScreenPos, nowRate);
                 break;
         }
     }

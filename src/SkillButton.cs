@@ -152,9 +152,9 @@ public class SkillButton : MonoBehaviour {
 	private void RefreshArrowImageShowHide() {
 		bool showUp = BaseManager<CurrentMapFarmFactorySkillManager>.instance.NotMaxLevel(BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillLevel(skillName));
 		// Affordable means coins are at least the current cost.
-		bool money = ObservableProperty<double>.GetValue("DCoins") >= BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillCost(skillName).Value;
+		bool affordable = ObservableProperty<double>.GetValue("DCoins") >= BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillCost(skillName).Value;
 
-		arrowImage.gameObject.SetActive(showUp && money);
+		arrowImage.gameObject.SetActive(showUp && affordable);
 	}
 
 	public void OnSkillCostChange(double value) {

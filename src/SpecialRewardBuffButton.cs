@@ -27,8 +27,8 @@ public class SpecialRewardBuffButton : RewardBuffButton
 
             for (int i = 0; i < remainClickTimeStrs.Length; i++)
             {
-                var min = i / Mathf.CeilToInt(Mathf.Pow(decimalPower, decimalPlace));
-                remainClickTimeStrs[i] = string.Format("00:{0:00}", min);
+                var sec = i / Mathf.CeilToInt(Mathf.Pow(decimalPower, decimalPlace));
+                remainClickTimeStrs[i] = string.Format("00:{0:00}", sec);
             }
         }
 

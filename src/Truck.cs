@@ -164,11 +164,11 @@ public class Truck : MonoBehaviour
 
     void SetCurrentGasModelBySkill()
     {
-        int truckSpeedLevel = CurrentMapFarmFactorySkillManager.instance.GetCurrentMapSkillLevel("TrucksSize");
-        currentGasModel.transform.localPosition = gasModelPoses[GetTruckGasPosIdByTruckSpeedLevel(truckSpeedLevel)];
+        int truckSizeLevel = CurrentMapFarmFactorySkillManager.instance.GetCurrentMapSkillLevel("TrucksSize");
+        currentGasModel.transform.localPosition = gasModelPoses[GetTruckGasPosIdByTruckSizeLevel(truckSizeLevel)];
     }
 
-    int GetTruckGasPosIdByTruckSpeedLevel(int level)
+    int GetTruckGasPosIdByTruckSizeLevel(int level)
     {
         return level / 25;
     }
