@@ -144,7 +144,7 @@ public class Animal : MonoBehaviour
         if ((--remainCheckRotateUpdate) < 0)
         {
             ResetRemainRotate();
-            TurnToDirectionAndTurnVelocityWithInerpolation(GetRandomRotatePosition());
+            TurnToDirectionAndTurnVelocityWithInterpolation(GetRandomRotatePosition());
         }
     }
 
@@ -229,7 +229,7 @@ public class Animal : MonoBehaviour
         ResetIdle();
     }
 
-    private void TurnToDirectionAndTurnVelocityWithInerpolation(Vector3 guideVelocity)
+    private void TurnToDirectionAndTurnVelocityWithInterpolation(Vector3 guideVelocity)
     {
         var direction = GetVelocityWithInterpolation(guideVelocity);
         SetModelRotation(direction);

@@ -77,17 +77,17 @@ public class BuffManager : BaseManager<BuffManager>
     }
     private void CurrentExceptedCoinWithBuffInSkillEffectChange(double value)
     {
-        this.RecalcuateCurrentExceptedCoinWithBuffSpeed();
+        this.RecalculateCurrentExceptedCoinWithBuffSpeed();
     }
     private void CurrentExceptedCoinWithBuffInBuffEffectChange(float value)
     {
-        this.RecalcuateCurrentExceptedCoinWithBuffSpeed();
+        this.RecalculateCurrentExceptedCoinWithBuffSpeed();
     }
     private void CurrentExceptedCoinWithBuffInCurrentMapChange(int value)
     {
-        this.RecalcuateCurrentExceptedCoinWithBuffSpeed();
+        this.RecalculateCurrentExceptedCoinWithBuffSpeed();
     }
-    private void RecalcuateCurrentExceptedCoinWithBuffSpeed()
+    private void RecalculateCurrentExceptedCoinWithBuffSpeed()
     {
         this.currentExceptedCoinWithBuffSpeed.Value = BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetExceptedCoinWithBuffSpeedByMapId(BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMap(), BuffEffectToSkillEffectMultiplier(), this.GetBuffEffect(gameSpeedBuff).Value + 1);
     }

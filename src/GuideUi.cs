@@ -107,7 +107,7 @@ public class GuideUi : MonoBehaviour
         return Camera.main.WorldToScreenPoint(firstGeneratePos.position).NewZ(0);
     }
 
-    private Vector3 GetInnerhouseScreenPos()
+    private Vector3 GetInnerWarehouseScreenPos()
     {
         return Camera.main.WorldToScreenPoint(innerWarehousePos.position).NewZ(0);
     }
@@ -124,7 +124,7 @@ public class GuideUi : MonoBehaviour
             case 1:
                 //滑动指引状态
                 var firstGenerateScreenPos = GetFirstGenerateScreenPos();
-                var innerWarehouseScreenPos = GetInnerhouseScreenPos();
+                var innerWarehouseScreenPos = GetInnerWarehouseScreenPos();
                 var nowRate = (Time.realtimeSinceStartup - thisStateStartTime) / timeDurations[1];
 
                 slideImage.transform.position = Vector3.Lerp(firstGenerateScreenPos, innerWarehouseScreenPos, nowRate);

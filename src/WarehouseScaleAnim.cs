@@ -14,10 +14,10 @@ public class WarehouseScaleAnim : Singleton<WarehouseScaleAnim>
     {
         if (coroutine == null)
         {
-            coroutine = StartCoroutine(SclaeWithDuration(duration));
+            coroutine = StartCoroutine(ScaleWithDuration(duration));
         }
     }
-    IEnumerator SclaeWithDuration(float duration)
+    IEnumerator ScaleWithDuration(float duration)
     {
         float startTime = Time.time;
         while (startTime + duration > Time.time)
