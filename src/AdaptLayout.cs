@@ -59,15 +59,15 @@ public class AdaptLayout : MonoBehaviour
     }
 
     private void AdaptNow() {
-        float rate = 0;
+        float rate;
 
         if (portrait)
         {
-            rate = ((float)Screen.height) / ((float)Screen.width);
+            rate = (float)Screen.height / Screen.width;
         }
         else
         {
-            rate = ((float)Screen.width) / ((float)Screen.height);
+            rate = (float)Screen.width / Screen.height;
         }
 
         if (rate > 16.0f/9.0f && (Application.platform == RuntimePlatform.IPhonePlayer || (Application.platform == RuntimePlatform.WindowsEditor && adaptEditor) || (Application.platform == RuntimePlatform.Android && adaptInAndroid)))

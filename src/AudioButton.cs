@@ -12,7 +12,7 @@ public class AudioButton : MonoBehaviour
 
   private void Start()
   {
-        bool audioOn = (bool)ObservableProperty<bool>.GetValue("AudioOn");
+        bool audioOn = ObservableProperty<bool>.GetValue("AudioOn");
         RefreshAudioState(audioOn);
     }
 

@@ -51,7 +51,7 @@ public class PlayerController : Singleton<PlayerController>
         for (int i = 0; i < touchCount; i++)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
-            RaycastHit hit = new RaycastHit();
+            RaycastHit hit;
             if (Physics.Raycast(ray, out hit, maxRayChesck, LayerMask.GetMask("Plane")))//設置一個最大射線偵測，偵測到地板，Sheep的趨離場會被啟用
             {
                 animalDriveAwayFields[i].gameObject.SetActive(true);

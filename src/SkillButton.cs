@@ -144,7 +144,7 @@ public class SkillButton : MonoBehaviour {
 
 		// Fill shows progress within the current block: level 30 with interval 25 gives 5/25 =
 		// 0.2.
-		skillProgressFill.fillAmount = (float)((float)(value % specialLevelInterval) / specialLevelInterval);
+		skillProgressFill.fillAmount = (float)(value % specialLevelInterval) / specialLevelInterval;
 
 		RefreshArrowImageShowHide();
 	}
