@@ -180,7 +180,7 @@ public class BuffManager : BaseManager<BuffManager>
     }
     public float[] BuffEffectToSkillEffectMultiplier()
     {
-        float[] multiplier = new float[7];
+        float[] multiplier = new float[CurrentMapFarmFactorySkillManager.skillCountPerMap];
         for (int i = 0; i < multiplier.Length; i++)
         {
             multiplier[i] = 1;

@@ -14,12 +14,12 @@ public class InnerWarehouse : Singleton<InnerWarehouse> {
 	}
 
 	private void Start() {
-		BaseManager<BuffManager>.instance.GetBuffEffect(1).AddObserver(OnWoolValueBuff);
+		BaseManager<BuffManager>.instance.GetBuffEffect(BuffManager.woolValueBuff).AddObserver(OnWoolValueBuff);
 
 		// This must exist before OnWoolValueBuff runs below.
 		woolValueBuffMultiplier = new FloatObservableProperty(1, "WoolValueBuffMultiplier", true);
 
-		OnWoolValueBuff(BaseManager<BuffManager>.instance.GetBuffEffect(1).Value);
+		OnWoolValueBuff(BaseManager<BuffManager>.instance.GetBuffEffect(BuffManager.woolValueBuff).Value);
 	}
 
 	private void OnWoolValueBuff(float value) {

@@ -41,14 +41,14 @@ public class TruckController : EzPool<Truck, TruckController>
         BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillEffect("TrucksSpeed").AddObserver(OnCurrentMapTruckSpeedChange);
         OnCurrentMapTruckSpeedChange(BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillEffect("TrucksSpeed").Value);
 
-        BaseManager<BuffManager>.instance.GetBuffEffect(0).AddObserver(OnTruckBuffChange);
-        OnTruckBuffChange(BaseManager<BuffManager>.instance.GetBuffEffect(0).Value);
+        BaseManager<BuffManager>.instance.GetBuffEffect(BuffManager.truckSpeedBuff).AddObserver(OnTruckBuffChange);
+        OnTruckBuffChange(BaseManager<BuffManager>.instance.GetBuffEffect(BuffManager.truckSpeedBuff).Value);
     }
 
     private void OnDisable()
     {
         BaseManager<CurrentMapFarmFactorySkillManager>.instance.GetCurrentMapSkillEffect("TrucksSpeed").RemoveObserver(OnCurrentMapTruckSpeedChange);
-        BaseManager<BuffManager>.instance.GetBuffEffect(0).RemoveObserver(OnTruckBuffChange);
+        BaseManager<BuffManager>.instance.GetBuffEffect(BuffManager.truckSpeedBuff).RemoveObserver(OnTruckBuffChange);
     }
 
     private void OnTruckBuffChange(float value)
