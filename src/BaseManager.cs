@@ -19,8 +19,7 @@ public class BaseManager<T> : MonoBehaviour where T : BaseManager<T>
 					T t = Resources.Load<T>(typeof(T).Name);
 					if (t == null)
 					{
-						string message = "Cannot find manager instance of " + typeof(T).Name + " in scene or resources";
-						Debug.LogWarning(message);
+						Debug.LogWarning("Cannot find manager instance of " + typeof(T).Name + " in scene or resources");
 					}
 					else
 					{

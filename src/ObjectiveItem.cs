@@ -18,7 +18,7 @@ public class ObjectiveItem : MonoBehaviour
         if (progressText != null)
             progressText.text = objective.progress;
         if (progressBar != null)
-            progressBar.fillAmount = (float)objective.objective.progress;
+            progressBar.fillAmount = objective.objective.progress;
 
         objective.objective.progress.AddObserver(UpdateProgress);
     }

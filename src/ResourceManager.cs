@@ -74,7 +74,7 @@ public class ResourceManager : BaseManager<ResourceManager>
         }
         else
         {
-            T asset = Resources.Load<T>(path) as T;
+            T asset = Resources.Load<T>(path);
             if (asset != null)
             {
                 assets.Add(path, asset);

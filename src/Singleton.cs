@@ -19,8 +19,7 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
                 // When both lookups fail, this only logs, and callers get null.
                 if (_instance == null)
                 {
-                    var debugLog = "Cannot find singleton instance of " + typeof(T).Name + " in scene or resources";
-                    Debug.Log(debugLog);
+                    Debug.Log("Cannot find singleton instance of " + typeof(T).Name + " in scene or resources");
                 }
             }
             
