@@ -16,17 +16,17 @@ public class BaseManager<T> : MonoBehaviour where T : BaseManager<T>
 				BaseManager<T>._instance = (UnityEngine.Object.FindObjectOfType(typeof(T)) as T);
 				if (BaseManager<T>._instance == null)
 				{
-					T t = Resources.Load<T>(typeof(T).Name);
-					if (t == null)
+					T prefab = Resources.Load<T>(typeof(T).Name);
+					if (prefab == null)
 					{
 						Debug.LogWarning("Cannot find manager instance of " + typeof(T).Name + " in scene or resources");
 					}
 					else
 					{
-						BaseManager<T>._instance = UnityEngine.Object.Instantiate<T>(t);
+						BaseManager<T>._instance = UnityEngine.Object.Instantiate<T>(prefab);
 						// Drop the "(Clone)" suffix that Instantiate adds, keeping the prefab's
 						// name.
-						BaseManager<T>._instance.name = t.name;
+						BaseManager<T>._instance.name = prefab.name;
 					}
 				}
 			}

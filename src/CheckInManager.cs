@@ -56,20 +56,20 @@ public class CheckInManager : BaseManager<CheckInManager>
 			return;
 		}
 		this.checkInDate.Value = dateTime.Date;
-		int num = this.checkInDays.Value;
+		int day = this.checkInDays.Value;
 		// The day advances only after exactly one day away, or after any longer gap when
 		// accumulative. Otherwise it restarts at 1 with every claim cleared.
 		if (this.offlineDays.Value != 1 && (this.offlineDays.Value <= 1 || !this.accumulative))
 		{
-			num = 1;
+			day = 1;
 			this.ResetClaimed();
 		}
-		else if (++num > this.dailyRewards.Length)
+		else if (++day > this.dailyRewards.Length)
 		{
-			num = 1;
+			day = 1;
 			this.ResetClaimed();
 		}
-		this.checkInDays.Value = num;
+		this.checkInDays.Value = day;
 		this.claimable.Value = this.CheckClaimable();
 	}
 

@@ -22,9 +22,9 @@ public class ClaimButton : SimpleButton
 
 	private void Claim()
 	{
-		foreach (var i in rewards)
+		foreach (var reward in rewards)
 		{
-			i.Claim( reason );
+			reward.Claim( reason );
 		}
 	}
 }

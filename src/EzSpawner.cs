@@ -27,12 +27,12 @@ public class EzSpawner<T, TSpawner> : Singleton<TSpawner> where T : Component wh
         spawned.RemoveAll(item => item == null);
         if (maxCount > 0 && spawned.Count >= maxCount) return;
 
-        T obj = Instantiate(prefab);
-        spawned.Add(obj);
-        OnSpawn(obj);
+        T copy = Instantiate(prefab);
+        spawned.Add(copy);
+        OnSpawn(copy);
     }
 
-    protected virtual void OnSpawn(T obj)
+    protected virtual void OnSpawn(T copy)
     {
     }
 }

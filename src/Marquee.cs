@@ -84,20 +84,20 @@ public class Marquee : MonoBehaviour
 	
 	private void UpdateLights()
 	{
-		foreach (var i in lightStates)
+		foreach (var state in lightStates)
 		{
-			i.time += Time.deltaTime;
-			if ( i.time >= interval )
+			state.time += Time.deltaTime;
+			if ( state.time >= interval )
 			{
 				// Subtracting rather than resetting keeps the leftover time, so steps don't drift
 				// from interval.
-				i.time -= interval;
-				lights[i.index++].on = false;
-				if ( i.index >= lights.Length )
+				state.time -= interval;
+				lights[state.index++].on = false;
+				if ( state.index >= lights.Length )
 				{
-					i.index = 0;
+					state.index = 0;
 				}
-				lights[i.index].on = true;
+				lights[state.index].on = true;
 			}
 		}
 	}
