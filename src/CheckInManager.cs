@@ -33,13 +33,13 @@ public class CheckInManager : BaseManager<CheckInManager>
 			// Keys are 1-based: ClaimedDailyRewards1, ClaimedDailyRewards2, and so on. Any flag
 			// change recomputes claimable.
 			this.dailyRewards[i].claimed = new BoolPersistentProperty("ClaimedDailyRewards" + (i + 1), false, false);
-			this.dailyRewards[i].claimed.AddObserver(new UnityAction<bool>(this.UpdateClaimable));
+			this.dailyRewards[i].claimed.AddObserver(this.UpdateClaimable);
 		}
 		ObservableProperty<bool>.Register("DailyRewardsClaimable", this.claimable);
 		this.UpdateCheckInDate(BaseManager<OfflineTimeManager>.instance.onlineTime.Value);
 		// Remove before adding, so this observer is never registered twice.
-		BaseManager<OfflineTimeManager>.instance.onlineTime.RemoveObserver(new UnityAction<DateTime>(this.UpdateCheckInDate));
-		BaseManager<OfflineTimeManager>.instance.onlineTime.AddObserver(new UnityAction<DateTime>(this.UpdateCheckInDate));
+		BaseManager<OfflineTimeManager>.instance.onlineTime.RemoveObserver(this.UpdateCheckInDate);
+		BaseManager<OfflineTimeManager>.instance.onlineTime.AddObserver(this.UpdateCheckInDate);
 	}
 
 	/// <summary>
@@ -118,7 +118,7 @@ public class CheckInManager : BaseManager<CheckInManager>
 		/// </summary>
 		public void Claim()
 		{
-			RewardPanel.Open(new Action(this.OnClaimed), this.rewards);
+			RewardPanel.Open(this.OnClaimed, this.rewards);
 		}
 
 		private void OnClaimed()
