@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -34,13 +33,13 @@ public class CheckInManager : BaseManager<CheckInManager>
 			// Keys are 1-based: ClaimedDailyRewards1, ClaimedDailyRewards2, and so on. Any flag
 			// change recomputes claimable.
 			this.dailyRewards[i].claimed = new BoolPersistentProperty("ClaimedDailyRewards" + (i + 1), false, false);
-			this.dailyRewards[i].claimed.AddObserver(new UnityAction<bool>(this.UpdateClaimable));
+			this.dailyRewards[i].claimed.AddObserver(this.UpdateClaimable);
 		}
 		ObservableProperty<bool>.Register("DailyRewardsClaimable", this.claimable);
 		this.UpdateCheckInDate(BaseManager<OfflineTimeManager>.instance.onlineTime.Value);
 		// Remove before adding, so this observer is never registered twice.
-		BaseManager<OfflineTimeManager>.instance.onlineTime.RemoveObserver(new UnityAction<DateTime>(this.UpdateCheckInDate));
-		BaseManager<OfflineTimeManager>.instance.onlineTime.AddObserver(new UnityAction<DateTime>(this.UpdateCheckInDate));
+		BaseManager<OfflineTimeManager>.instance.onlineTime.RemoveObserver(this.UpdateCheckInDate);
+		BaseManager<OfflineTimeManager>.instance.onlineTime.AddObserver(this.UpdateCheckInDate);
 	}
 
 	/// <summary>
@@ -57,20 +56,20 @@ public class CheckInManager : BaseManager<CheckInManager>
 			return;
 		}
 		this.checkInDate.Value = dateTime.Date;
-		int num = this.checkInDays.Value;
+		int day = this.checkInDays.Value;
 		// The day advances only after exactly one day away, or after any longer gap when
 		// accumulative. Otherwise it restarts at 1 with every claim cleared.
 		if (this.offlineDays.Value != 1 && (this.offlineDays.Value <= 1 || !this.accumulative))
 		{
-			num = 1;
+			day = 1;
 			this.ResetClaimed();
 		}
-		else if (++num > this.dailyRewards.Length)
+		else if (++day > this.dailyRewards.Length)
 		{
-			num = 1;
+			day = 1;
 			this.ResetClaimed();
 		}
-		this.checkInDays.Value = num;
+		this.checkInDays.Value = day;
 		this.claimable.Value = this.CheckClaimable();
 	}
 
@@ -119,7 +118,7 @@ public class CheckInManager : BaseManager<CheckInManager>
 		/// </summary>
 		public void Claim()
 		{
-			RewardPanel.Open(new Action(this.OnClaimed), this.rewards);
+			RewardPanel.Open(this.OnClaimed, this.rewards);
 		}
 
 		private void OnClaimed()
