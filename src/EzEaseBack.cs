@@ -3,15 +3,13 @@ public static class EzEaseBack {
     /// Dips below b before rising to b+c. 2.70158 is 1.70158 + 1, so t=d gives exactly b+c.
     /// </summary>
     public static float In(float t, float b, float c, float d) {
-        float num2 = c;
         t /= d;
-        return (((num2 * t) * t) * ((2.70158f * t) - 1.70158f)) + b;
+        return c * t * t * (2.70158f * t - 1.70158f) + b;
     }
 
     public static float Out(float t, float b, float c, float d) {
-        float num2 = c;
         t = (t / d) - 1f;
-        return (num2 * (((t * t) * ((2.70158f * t) + 1.70158f)) + 1f)) + b;
+        return c * (t * t * (2.70158f * t + 1.70158f) + 1f) + b;
     }
 
     public static float InOut(float t, float b, float c, float d) {

@@ -1,15 +1,13 @@
 public static class EzEaseCubic {
     public static float In(float t, float b, float c, float d) {
-        float num2 = c;
         t /= d;
-        return (num2 * t) * t * t + b;
+        return c * t * t * t + b;
     }
 
     public static float Out(float t, float b, float c, float d) {
-        float num2 = c;
         // t is shifted to [-1,0]. At t=d/2: (-0.5)³ + 1 = 0.875, giving b + 0.875c.
         t = (t / d) - 1f;
-        return ((num2 * (((t * t) * t) + 1f)) + b);
+        return c * (t * t * t + 1f) + b;
     }
 
     public static float InOut(float t, float b, float c, float d) {

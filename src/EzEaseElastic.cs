@@ -37,12 +37,11 @@ public class EzEaseElastic {
         }
         // InOut uses a longer period, 0.45·d.
         float num = d * 0.45000002f;
-        float num2 = c;
         float num3 = num / 4f;
         if (t < 1f) {
-            return -0.5f * (float)(num2 * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin(((t * d) - num3) * 6.2831853071795862 / num)) + b;
+            return -0.5f * (float)(c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin(((t * d) - num3) * 6.2831853071795862 / num)) + b;
         }
-        return (float)(((num2 * Math.Pow(2, -10f * (t -= 1f))
+        return (float)(((c * Math.Pow(2, -10f * (t -= 1f))
                         * Math.Sin(((t * d) - num3) * 6.2831853071795862 / num) * 0.5) + c) + b);
     }
 

@@ -1,23 +1,20 @@
 public static class EzEaseQuintic {
     public static float In(float t, float b, float c, float d) {
-        float num2 = c;
         t /= d;
-        return (((((num2 * t) * t) * t)) * t) * t + b;
+        return c * t * t * t * t * t + b;
     }
 
     public static float Out(float t, float b, float c, float d) {
-        float num2 = c;
         // t is shifted to [-1,0]. At t=d/2: (-0.5)⁵ + 1 = 0.96875, giving b + 0.96875c.
         t = (t / d) - 1f;
-        return (num2 * ((((((t * t) * t) * t) * t) + 1f)) + b);
+        return c * (t * t * t * t * t + 1f) + b;
     }
 
     public static float InOut(float t, float b, float c, float d) {
         if ((t /= d / 2f) < 1f) {
             return (c / 2f) * ((((t * t) * t) * t) * t) + b;
         }
-        float num2 = c / 2f;
         t -= 2f;
-        return num2 * (((((t * t) * t) * t) * t) + 2f) + b;
+        return c / 2f * (t * t * t * t * t + 2f) + b;
     }
 }
