@@ -13,14 +13,14 @@ public static class EzEaseBack {
     }
 
     public static float InOut(float t, float b, float c, float d) {
-        float num = 1.70158f;
+        float overshoot = 1.70158f;
         // Splits at d/2, with the overshoot scaled by 1.525 in both halves.
         if ((t /= d / 2f) < 1f) {
-            num = num * 1.525f;
-            return (c / 2f) * ((t * t) * (((num + 1f) * t) - num)) + b;
+            overshoot = overshoot * 1.525f;
+            return c / 2f * (t * t * ((overshoot + 1f) * t - overshoot)) + b;
         }
-        num = num * 1.525f;
+        overshoot = overshoot * 1.525f;
         t -= 2f;
-        return ((c / 2f) * (((t * t) * (((num + 1f) * t) + num)) + 2f)) + b;
+        return c / 2f * (t * t * ((overshoot + 1f) * t + overshoot) + 2f) + b;
     }
 }

@@ -11,9 +11,9 @@ public class EzEaseElastic {
             return b + c;
         }
         // The period is 0.3·d; a phase of a quarter period aligns the sine. 6.2831853… is 2π.
-        float num = d * 0.3f;
-        float num2 = num / 4f;
-        return (float) - (c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin(((t * d) - num2) * 6.2831853071795862 / num)) + b;
+        float period = d * 0.3f;
+        float phase = period / 4f;
+        return (float) - (c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin((t * d - phase) * 6.2831853071795862 / period)) + b;
     }
 
     public static float Out(float t, float b, float c, float d) {
@@ -23,9 +23,9 @@ public class EzEaseElastic {
         if ((t /= d) == 1f) {
             return b + c;
         }
-        float num = d * 0.3f;
-        float num2 = num / 4f;
-        return (float) ((c * Math.Pow(2, -10f * t) * Math.Sin(((t * d) - num2) * 6.2831853071795862 / num)) + c + b);
+        float period = d * 0.3f;
+        float phase = period / 4f;
+        return (float) ((c * Math.Pow(2, -10f * t) * Math.Sin((t * d - phase) * 6.2831853071795862 / period)) + c + b);
     }
 
     public static float InOut(float t, float b, float c, float d) {
@@ -36,13 +36,13 @@ public class EzEaseElastic {
             return b + c;
         }
         // InOut uses a longer period, 0.45·d.
-        float num = d * 0.45000002f;
-        float num3 = num / 4f;
+        float period = d * 0.45000002f;
+        float phase = period / 4f;
         if (t < 1f) {
-            return -0.5f * (float)(c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin(((t * d) - num3) * 6.2831853071795862 / num)) + b;
+            return -0.5f * (float)(c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin((t * d - phase) * 6.2831853071795862 / period)) + b;
         }
         return (float)(((c * Math.Pow(2, -10f * (t -= 1f))
-                        * Math.Sin(((t * d) - num3) * 6.2831853071795862 / num) * 0.5) + c) + b);
+                        * Math.Sin((t * d - phase) * 6.2831853071795862 / period) * 0.5) + c) + b);
     }
 
     /// <summary>
