@@ -10,10 +10,10 @@ public class EzEaseElastic {
         if ((t /= d) == 1) {
             return b + c;
         }
-        // The period is 0.3·d; a phase of a quarter period aligns the sine. 6.2831853… is 2π.
+        // The period is 0.3·d; a phase of a quarter period aligns the sine.
         float period = d * 0.3f;
         float phase = period / 4f;
-        return (float) - (c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin((t * d - phase) * 6.2831853071795862 / period)) + b;
+        return (float) - (c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin((t * d - phase) * (2 * Math.PI) / period)) + b;
     }
 
     public static float Out(float t, float b, float c, float d) {
@@ -25,7 +25,7 @@ public class EzEaseElastic {
         }
         float period = d * 0.3f;
         float phase = period / 4f;
-        return (float) ((c * Math.Pow(2, -10f * t) * Math.Sin((t * d - phase) * 6.2831853071795862 / period)) + c + b);
+        return (float) ((c * Math.Pow(2, -10f * t) * Math.Sin((t * d - phase) * (2 * Math.PI) / period)) + c + b);
     }
 
     public static float InOut(float t, float b, float c, float d) {
@@ -39,10 +39,10 @@ public class EzEaseElastic {
         float period = d * 0.45000002f;
         float phase = period / 4f;
         if (t < 1f) {
-            return -0.5f * (float)(c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin((t * d - phase) * 6.2831853071795862 / period)) + b;
+            return -0.5f * (float)(c * Math.Pow(2, 10f * (t -= 1f)) * Math.Sin((t * d - phase) * (2 * Math.PI) / period)) + b;
         }
         return (float)(((c * Math.Pow(2, -10f * (t -= 1f))
-                        * Math.Sin((t * d - phase) * 6.2831853071795862 / period) * 0.5) + c) + b);
+                        * Math.Sin((t * d - phase) * (2 * Math.PI) / period) * 0.5) + c) + b);
     }
 
     /// <summary>
