@@ -11,9 +11,9 @@ public class TweenChainGUI : BaseDemoGUI
 		var config = new EzTweenConfig().SetEaseType( EzEaseType.QuadIn ).MaterialColor( Color.magenta, "_Color", false ).Position( new Vector3( 2, 8, 0 ), true ).Rotation( new Vector3( 0, 360, 0 ), false ).SetLoops( 2, EzLoopType.PingPong );
 		var chain = new EzTweenChain(new EzTweenCollectionConfig().SetLoops(2));
 		chain.OnComplete(t => Debug.Log("chain complete"));
-		foreach (var i in cubes)
+		foreach (var cube in cubes)
 		{
-			var tween = new EzTween(i, 0.5f, config);
+			var tween = new EzTween(cube, 0.5f, config);
 			chain.Append(tween);
 		}
 		_tween = chain;

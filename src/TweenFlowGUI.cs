@@ -11,13 +11,13 @@ public class TweenFlowGUI : BaseDemoGUI
 		flow.OnComplete(t => Debug.Log("flow complete"));
 		// Start times run 0, 1, 1.25, 2.25, 2.5 and so on: two tweens per cube, one second apart.
 		var delay = 0f;
-		foreach (var i in cubes)
+		foreach (var cube in cubes)
 		{
-			var tween = new EzTween(i, 0.5f, config);
+			var tween = new EzTween(cube, 0.5f, config);
 			flow.Insert(delay, tween);
 			delay++;
 
-			tween = new EzTween(i, 0.5f, config);
+			tween = new EzTween(cube, 0.5f, config);
 			flow.Insert(delay, tween);
 			delay += 0.25f;
 		}
