@@ -36,7 +36,7 @@ namespace TestDataDriven
 
         protected Rect worldRect { get { return rectTransform.GetWorldRect(); } }
 
-        protected Vector3 hitPoistion { get { return (Vector3)worldRect.RandomPosition(); } }
+        protected Vector3 hitPosition { get { return (Vector3)worldRect.RandomPosition(); } }
 
         protected virtual void Awake()
         {
@@ -91,7 +91,7 @@ namespace TestDataDriven
         {
             if (dead) return;
 
-            Singleton<PunchSpawner>.GetInstance().Spawn(hitPoistion);
+            Singleton<PunchSpawner>.GetInstance().Spawn(hitPosition);
             Singleton<HurtTextSpawner>.GetInstance().Spawn((Vector3)worldRect.center, damage);
 
             if (health.Value <= damage)
