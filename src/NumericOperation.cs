@@ -108,7 +108,7 @@ public class IntOperation : NumericOperation<int>
     {
         // current - from is computed in int before the float cast. The result is not clamped:
         // current 15, from 0, to 10 gives 1.5. from == to yields infinity or NaN.
-        return (float)(current - from) / (float)(to - from);
+        return (float)(current - from) / (to - from);
     }
 }
 

@@ -36,7 +36,7 @@ namespace TestDataDriven
 
         protected Rect worldRect { get { return rectTransform.GetWorldRect(); } }
 
-        protected Vector3 hitPosition { get { return (Vector3)worldRect.RandomPosition(); } }
+        protected Vector3 hitPosition { get { return worldRect.RandomPosition(); } }
 
         protected virtual void Awake()
         {
@@ -92,7 +92,7 @@ namespace TestDataDriven
             if (dead) return;
 
             Singleton<PunchSpawner>.GetInstance().Spawn(hitPosition);
-            Singleton<HurtTextSpawner>.GetInstance().Spawn((Vector3)worldRect.center, damage);
+            Singleton<HurtTextSpawner>.GetInstance().Spawn(worldRect.center, damage);
 
             if (health.Value <= damage)
             {
