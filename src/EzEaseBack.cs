@@ -3,26 +3,24 @@ public static class EzEaseBack {
     /// Dips below b before rising to b+c. 2.70158 is 1.70158 + 1, so t=d gives exactly b+c.
     /// </summary>
     public static float In(float t, float b, float c, float d) {
-        float num2 = c;
         t /= d;
-        return (((num2 * t) * t) * ((2.70158f * t) - 1.70158f)) + b;
+        return c * t * t * (2.70158f * t - 1.70158f) + b;
     }
 
     public static float Out(float t, float b, float c, float d) {
-        float num2 = c;
         t = (t / d) - 1f;
-        return (num2 * (((t * t) * ((2.70158f * t) + 1.70158f)) + 1f)) + b;
+        return c * (t * t * (2.70158f * t + 1.70158f) + 1f) + b;
     }
 
     public static float InOut(float t, float b, float c, float d) {
-        float num = 1.70158f;
+        float overshoot = 1.70158f;
         // Splits at d/2, with the overshoot scaled by 1.525 in both halves.
         if ((t /= d / 2f) < 1f) {
-            num = num * 1.525f;
-            return (c / 2f) * ((t * t) * (((num + 1f) * t) - num)) + b;
+            overshoot = overshoot * 1.525f;
+            return c / 2f * (t * t * ((overshoot + 1f) * t - overshoot)) + b;
         }
-        num = num * 1.525f;
+        overshoot = overshoot * 1.525f;
         t -= 2f;
-        return ((c / 2f) * (((t * t) * (((num + 1f) * t) + num)) + 2f)) + b;
+        return c / 2f * (t * t * ((overshoot + 1f) * t + overshoot) + 2f) + b;
     }
 }
