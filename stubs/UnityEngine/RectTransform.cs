@@ -30,25 +30,25 @@ namespace UnityEngine
         public Vector2 anchorMin
         {
             get { return m_AnchorMin; }
-            set { Vector2 v = value; Change(() => m_AnchorMin = v); }
+            set { Change(() => m_AnchorMin = value); }
         }
 
         public Vector2 anchorMax
         {
             get { return m_AnchorMax; }
-            set { Vector2 v = value; Change(() => m_AnchorMax = v); }
+            set { Change(() => m_AnchorMax = value); }
         }
 
         public Vector2 sizeDelta
         {
             get { return m_SizeDelta; }
-            set { Vector2 v = value; Change(() => m_SizeDelta = v); }
+            set { Change(() => m_SizeDelta = value); }
         }
 
         public Vector2 pivot
         {
             get { return m_Pivot; }
-            set { Vector2 v = value; Change(() => m_Pivot = v); }
+            set { Change(() => m_Pivot = value); }
         }
 
         public Rect rect
