@@ -27,7 +27,7 @@ namespace UnityEngine
                         foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         {
                             if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && !f.IsNotSerialized
-                                && IsSerializableValueType(f.FieldType))
+                                && IsSerializableFieldType(f.FieldType))
                             {
                                 fields.Add(f);
                             }
@@ -41,7 +41,7 @@ namespace UnityEngine
 
         /// <summary>Whether a field of this type is serialized by Unity: primitives, enums, strings, Unity structs, Objects,
         /// [Serializable] classes and structs, and one-dimensional arrays or List&lt;T&gt; of those.</summary>
-        public static bool IsSerializableValueType(Type t)
+        public static bool IsSerializableFieldType(Type t)
         {
             Type element = ElementType(t);
             return element != null ? IsSerializableElement(element) : IsSerializableElement(t);
