@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Toolkit jobs T4-T6: health bar demo, scroll list, guides.</summary>
-public class ToolkitTests2
+public class HealthBarScrollListGuideTests
 {
     /// <summary>An inactive UI object with the components; activate it once its fields are set.</summary>
     static GameObject UI(string name, Transform parent, params Type[] components)
