@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
 
-/// <summary>The rules the meta-game jobs rest on: properties, currencies, numbers, rolls, dates, levels and panels.</summary>
+/// <summary>The rules the meta-game rests on: properties, currencies, numbers, rolls, dates, levels and panels.</summary>
 public class CoreTests
 {
     internal static void SaveLastVisit(int daysAgo)

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The farm jobs (F1-F12), each from the farm scene as example/ starts it.
+/// The farm game, each part from the farm scene as example/ starts it.
 /// </summary>
 public class FarmTests
 {

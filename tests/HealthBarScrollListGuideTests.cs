@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Toolkit jobs T4-T6: health bar demo, scroll list, guides.</summary>
+/// <summary>The toolkit's health bar demo, scroll list and guides.</summary>
 public class HealthBarScrollListGuideTests
 {
     /// <summary>An inactive UI object with the components; activate it once its fields are set.</summary>
@@ -24,7 +24,7 @@ public class HealthBarScrollListGuideTests
         return go.GetComponent<T>();
     }
 
-    // ---- T4 health bar demo ----
+    // ---- health bar demo ----
 
     static HealthBar HealthBarDemo(Transform canvas)
     {
@@ -95,7 +95,7 @@ public class HealthBarScrollListGuideTests
         Assert.Equal(1, deaths);
     }
 
-    // ---- T5 scroll list ----
+    // ---- scroll list ----
 
     static RectTransform Rect(GameObject go, Vector2 anchor, Vector2 pivot, Vector2 position, Vector2 size)
     {
@@ -237,7 +237,7 @@ public class HealthBarScrollListGuideTests
         Assert.Equal(0f, list.content.anchoredPosition.y, 2);
     }
 
-    // ---- T6 guides ----
+    // ---- guides ----
 
     static void GuideScenes(params string[] guidePaths)
     {

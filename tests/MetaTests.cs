@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Scenes = UnityEngine.SceneManagement.SceneManager;
 
-/// <summary>The reward, panel and meta-game jobs (R1-R10), each as the program joins it.</summary>
+/// <summary>Rewards, panels and the meta-game, each as the program joins it.</summary>
 public class MetaTests
 {
     /// <summary>An inactive UI object with the components; activate it once its fields are set.</summary>

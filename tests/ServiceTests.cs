@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The outside-service jobs (S1-S10) through their stand-ins, from the farm scene or the service's own start.
+/// The outside services through their stand-ins, from the farm scene or the service's own start.
 /// </summary>
 public class ServiceTests
 {
@@ -48,7 +48,7 @@ public class ServiceTests
         UnityHost.Pause(false);
     }
 
-    // S1
+    // Remote config
     [Fact]
     public void RemoteConfigTakesTheAssetDefaults()
     {
@@ -80,7 +80,7 @@ public class ServiceTests
         Assert.Equal(opened, Host.Logged("Application.OpenURL: " + store));
     }
 
-    // S2
+    // Ads
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
@@ -147,7 +147,7 @@ public class ServiceTests
         Assert.Equal(at.Count, closed);
     }
 
-    // S3
+    // Rate
     [Fact]
     public void RatePanelOpensOnTheThirdGameOverAndAStoreVisitRates()
     {
@@ -208,7 +208,7 @@ public class ServiceTests
         Assert.False(Host.Logged("Rate / Succeeded") || Host.Logged("Rate / Failed"));
     }
 
-    // S4
+    // Share
     [Fact]
     public void ShareButtonSharesTheAppAndTheTestButtonSavesAScreenshot()
     {
@@ -279,7 +279,7 @@ public class ServiceTests
         }
     }
 
-    // S5
+    // Social
     [Fact]
     public void SignInFillsThePlayerAndReportsScoresAndAchievements()
     {
@@ -321,7 +321,7 @@ public class ServiceTests
         Assert.False(social.ReportAchievement("RichFarmer", 10));
     }
 
-    // S6
+    // Analytics
     [Fact]
     public void AnalyticsEventsAndErrorsReachTheirServices()
     {
@@ -343,7 +343,7 @@ public class ServiceTests
         Assert.True(Host.Logged("Crashlytics custom exception erro: A truck is lost"));
     }
 
-    // S7
+    // Push
     [Fact]
     public void PushStartsJPushWithTagsAndSchedulesANotification()
     {
@@ -358,7 +358,7 @@ public class ServiceTests
         Assert.True(Host.Logged("JPush.AddLocalNotification #7 at 3600: Farm - The trucks are full"));
     }
 
-    // S8
+    // Clipboard
     [Fact]
     public void ClipboardKeepsTheLastTextSet()
     {
@@ -371,7 +371,7 @@ public class ServiceTests
         Assert.Equal("Farm code 42", EzClipboard.GetText());
     }
 
-    // S9
+    // Asset bundles
     [Fact]
     public void SpawnerCachesAPrefabFromABundleAndSpawnsIt()
     {
@@ -404,7 +404,7 @@ public class ServiceTests
         Assert.Null(spawner.Spawn(Data("NoBundle"), "Barn"));
     }
 
-    // S10
+    // Images
     [Fact]
     public void PromoAndShareImagesAreCachedAndUrlButtonsOpenTheirUrl()
     {

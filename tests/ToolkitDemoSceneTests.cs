@@ -7,7 +7,7 @@ using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 using static ToolkitDemoTests;
 
-/// <summary>Toolkit demos T8 (movement), T10 (layout and visuals), T11 (Shapes2D demos).</summary>
+/// <summary>Toolkit demos: movement, layout and visuals, Shapes2D demos.</summary>
 public class ToolkitDemoSceneTests
 {
     static Camera MakeCamera(Vector3 position, Vector3 euler)
@@ -35,7 +35,7 @@ public class ToolkitDemoSceneTests
         return joystick;
     }
 
-    // ---- T8: movement ----
+    // ---- movement ----
 
     [Fact]
     public void JoystickAxesDriveTheMovers()
@@ -161,7 +161,7 @@ public class ToolkitDemoSceneTests
         Assert.Equal(0f, move.target.velocity.x);
     }
 
-    // ---- T10: layout and visuals ----
+    // ---- layout and visuals ----
 
     [Fact]
     public void LayoutHelpersFollowTheirSources()
@@ -285,7 +285,7 @@ public class ToolkitDemoSceneTests
         Assert.Equal(-6f, walls.bottom.transform.position.y, 4);
     }
 
-    // ---- T11: Shapes2D demos ----
+    // ---- Shapes2D demos ----
 
     [Fact]
     public void Shapes2DDemosFollowTheMouse()

@@ -8,7 +8,7 @@ using Xunit;
 using DemoPlayer = TestDataDriven.Player;
 using DemoSkillButton = TestDataDriven.SkillButton;
 
-/// <summary>Toolkit demos T7 (data-driven combat) and T9 (handlers), with the scene-building helpers.</summary>
+/// <summary>Toolkit demos: data-driven combat and handlers, with the scene-building helpers.</summary>
 public class ToolkitDemoTests
 {
     public static GameObject Make(string name, GameObject parent, params Type[] types)
@@ -68,7 +68,7 @@ public class ToolkitDemoTests
         return counter;
     }
 
-    // ---- T7: data-driven combat demo ----
+    // ---- data-driven combat demo ----
 
     static T MakeRole<T>(string name, float x) where T : Role
     {
@@ -183,7 +183,7 @@ public class ToolkitDemoTests
         Assert.Equal(40f, stat.value);
     }
 
-    // ---- T9: handlers ----
+    // ---- handlers ----
 
     [Fact]
     public void HandlersFireTheirEvents()

@@ -5,10 +5,10 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Toolkit jobs T1-T3: easing, the tween engine with its demos, numbers.</summary>
+/// <summary>The toolkit's easing, tween engine with its demos, and numbers.</summary>
 public class ToolkitTests
 {
-    // ---- T1 easing ----
+    // ---- easing ----
 
     public static IEnumerable<object[]> EaseTypes()
     {
@@ -35,7 +35,7 @@ public class ToolkitTests
         Assert.Equal(3f, ((EzEaseType)99).GetFunction()(1f, 2f, 4f, 4f));
     }
 
-    // ---- T2 tween engine and demos ----
+    // ---- tween engine and demos ----
 
     static GameObject Cube(Vector3 position)
     {
@@ -208,7 +208,7 @@ public class ToolkitTests
         AssertNear(expected, go.transform.position);
     }
 
-    // ---- T3 numbers ----
+    // ---- numbers ----
 
     static void CheckOperation<T>(NumericOperation<T> op, double half, double roundedHalf)
     {
