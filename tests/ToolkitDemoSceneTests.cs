@@ -78,7 +78,7 @@ public class ToolkitDemoSceneTests
     public void PlayerLeadsSoldiersInCircleFormation()
     {
         Host.Start();
-        var camera = MakeCamera(new Vector3(0f, 10f, 0f), new Vector3(90f, 0f, 0f));
+        MakeCamera(new Vector3(0f, 10f, 0f), new Vector3(90f, 0f, 0f));
         Make("Ground", null, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(100f, 0.1f, 100f);
         var soldier = Make("Soldier", null, typeof(NavMeshAgent)).AddComponent<Soldier>();
         soldier.transform.position = new Vector3(0f, 0f, -20f);

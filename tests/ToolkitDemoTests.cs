@@ -63,7 +63,7 @@ public class ToolkitDemoTests
         Delegate call = generic.IsGenericType
             ? Delegate.CreateDelegate(typeof(UnityAction<>).MakeGenericType(generic.GetGenericArguments()),
                 counter, typeof(Counter).GetMethod("Got").MakeGenericMethod(generic.GetGenericArguments()))
-            : (Delegate)(UnityAction)counter.Hit;
+            : (UnityAction)counter.Hit;
         ev.GetType().GetMethod("AddListener").Invoke(ev, new object[] { call });
         return counter;
     }
