@@ -191,7 +191,7 @@ public class MetaTests
         item.rewardPack.rewardItemPrefab = Resources.Load<GameObject>("Items/RewardItem");
         item.claimButton = UI("Claim", item.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
         item.claimButtonText = UI("Text", item.claimButton.transform, typeof(Text)).GetComponent<Text>();
-        foreach (var go in item.GetComponentsInChildren<Transform>(true)) go.gameObject.SetActive(true);
+        foreach (var child in item.GetComponentsInChildren<Transform>(true)) child.gameObject.SetActive(true);
         item.Init(1);
 
         quests.dailyQuest2.Value += 4;
@@ -233,7 +233,7 @@ public class MetaTests
         var earnings = UI("OfflineEarnings", Canvas(), typeof(TestOfflineEarnings)).GetComponent<TestOfflineEarnings>();
         earnings.earningsText = UI("Text", earnings.transform, typeof(Text)).GetComponent<Text>();
         earnings.claimButton = UI("Claim", earnings.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
-        foreach (var go in earnings.GetComponentsInChildren<Transform>(true)) go.gameObject.SetActive(true);
+        foreach (var child in earnings.GetComponentsInChildren<Transform>(true)) child.gameObject.SetActive(true);
         UnityHost.Run(0.1f);
 
         Assert.Equal(120, OfflineTimeManager.instance.offlineTime.Value.TotalMinutes, 0);
@@ -266,7 +266,7 @@ public class MetaTests
         var light = UI("Light", marquee.transform, typeof(MarqueeLight)).GetComponent<MarqueeLight>();
         light.onImage = light.gameObject.AddComponent<Image>();
         spin.marquee = marquee;
-        foreach (var go in spin.GetComponentsInChildren<Transform>(true)) go.gameObject.SetActive(true);
+        foreach (var child in spin.GetComponentsInChildren<Transform>(true)) child.gameObject.SetActive(true);
         int landed = -1;
         spin.onSpinComplete.AddListener(i => landed = i);
 
