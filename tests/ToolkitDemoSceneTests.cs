@@ -7,7 +7,7 @@ using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 using static ToolkitDemoTests;
 
-/// <summary>Toolkit demos T8 (movement), T10 (layout and visuals), T11 (Shapes2D demos).</summary>
+/// <summary>Toolkit demos: movement, layout and visuals, Shapes2D demos.</summary>
 public class ToolkitDemoSceneTests
 {
     static Camera MakeCamera(Vector3 position, Vector3 euler)
@@ -35,7 +35,7 @@ public class ToolkitDemoSceneTests
         return joystick;
     }
 
-    // ---- T8: movement ----
+    // ---- movement ----
 
     [Fact]
     public void JoystickAxesDriveTheMovers()
@@ -78,7 +78,7 @@ public class ToolkitDemoSceneTests
     public void PlayerLeadsSoldiersInCircleFormation()
     {
         Host.Start();
-        var camera = MakeCamera(new Vector3(0f, 10f, 0f), new Vector3(90f, 0f, 0f));
+        MakeCamera(new Vector3(0f, 10f, 0f), new Vector3(90f, 0f, 0f));
         Make("Ground", null, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(100f, 0.1f, 100f);
         var soldier = Make("Soldier", null, typeof(NavMeshAgent)).AddComponent<Soldier>();
         soldier.transform.position = new Vector3(0f, 0f, -20f);
@@ -161,7 +161,7 @@ public class ToolkitDemoSceneTests
         Assert.Equal(0f, move.target.velocity.x);
     }
 
-    // ---- T10: layout and visuals ----
+    // ---- layout and visuals ----
 
     [Fact]
     public void LayoutHelpersFollowTheirSources()
@@ -285,7 +285,7 @@ public class ToolkitDemoSceneTests
         Assert.Equal(-6f, walls.bottom.transform.position.y, 4);
     }
 
-    // ---- T11: Shapes2D demos ----
+    // ---- Shapes2D demos ----
 
     [Fact]
     public void Shapes2DDemosFollowTheMouse()
