@@ -22,10 +22,9 @@ public class Guide : MonoBehaviour
 		// Inactive steps are included, then all are hidden, so only the current step is ever
 		// shown.
 		this.steps = base.GetComponentsInChildren<GuideStep>(true);
-		GuideStep[] array = this.steps;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.steps.Length; i++)
 		{
-			array[i].gameObject.SetActive(false);
+			this.steps[i].gameObject.SetActive(false);
 		}
 	}
 
@@ -47,8 +46,7 @@ public class Guide : MonoBehaviour
 		{
 			return;
 		}
-		int num = this.stepIndex;
-		this.stepIndex = num + 1;
+		this.stepIndex++;
 		if (this.stepIndex >= this.steps.Length)
 		{
 			base.gameObject.SetActive(false);
@@ -91,10 +89,9 @@ public class Guide : MonoBehaviour
 		{
 			return true;
 		}
-		GuideStep[] array = this.steps;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.steps.Length; i++)
 		{
-			if (!array[i].IsCompleted())
+			if (!this.steps[i].IsCompleted())
 			{
 				return false;
 			}

@@ -13,10 +13,9 @@ public class GuideManager : BaseManager<GuideManager>
 
 	private void LoadGuides()
 	{
-		string[] array = this.guidePaths;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.guidePaths.Length; i++)
 		{
-			Guide guide = BaseManager<ResourceManager>.instance.Instantiate<Guide>(array[i]);
+			Guide guide = BaseManager<ResourceManager>.instance.Instantiate<Guide>(this.guidePaths[i]);
 			if (guide != null)
 			{
 				// The guide keeps its local layout under the manager and stays hidden until a

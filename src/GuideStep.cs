@@ -23,7 +23,7 @@ public abstract class GuideStep : MonoBehaviour
 		{
 			// This is set before Show, so IsReady turns false and the canvas is shown once.
 			this.active = true;
-			this.highlightTargets.ForEach(new Action<GameObject>(this.OnHighlightTarget));
+			this.highlightTargets.ForEach(this.OnHighlightTarget);
 			Singleton<GuideCanvas>.GetInstance().Show(this.highlightTargets.ToArray(), this.hintPrefabPath);
 		}
 		else if (this.IsCompleted())
@@ -31,7 +31,7 @@ public abstract class GuideStep : MonoBehaviour
 			Singleton<GuideCanvas>.GetInstance().Hide();
 			// Deactivating this object tells Guide to advance to the next step.
 			base.gameObject.SetActive(false);
-			this.highlightTargets.ForEach(new Action<GameObject>(this.OnUnhighlightTarget));
+			this.highlightTargets.ForEach(this.OnUnhighlightTarget);
 			this.highlightTargets.Clear();
 		}
 	}

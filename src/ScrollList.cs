@@ -342,7 +342,6 @@ public class ScrollList : MonoBehaviour {
                     rectTransform.sizeDelta = rectTransform.sizeDelta.OffsetX(itemOffset.x);
                 }
             } else if (scrollRect.vertical) {
-                int offset = Mathf.RoundToInt(itemSize.y + itemSpacing.y);
                 if (direction.y < 0) {
                     contentLayoutGroup.padding.top += (int)itemOffset.y;
                 } else {

@@ -29,7 +29,7 @@ public class SpriteOutline : MonoBehaviour
 		// Read the current block first, so other per-renderer values on the same sprite, such as
 		// tiling, survive this write.
 		this.spriteRenderer.GetPropertyBlock(materialPropertyBlock);
-		materialPropertyBlock.SetFloat("_Outline", (float)((!outline) ? 0 : 1));
+		materialPropertyBlock.SetFloat("_Outline", (!outline) ? 0 : 1);
 		materialPropertyBlock.SetColor("_OutlineColor", this.color);
 		this.spriteRenderer.SetPropertyBlock(materialPropertyBlock);
 	}

@@ -44,8 +44,7 @@ public class TestGridItem : ScrollListItem
             button.onClick.RemoveListener(OnClick);
         }
 
-        Sprite sprite = thumbImage.sprite;
-        if (sprite != null)
+        if (thumbImage.sprite != null)
         {
             thumbImage.sprite = null;
         }
