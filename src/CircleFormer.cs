@@ -14,7 +14,7 @@ public class CircleFormer : MonoBehaviour
     {
         int ring = index / count;
         float angle = 2f * Mathf.PI * (index % count) / count;
-        float r = radius * (ring + 1);
-        return center + new Vector3(Mathf.Cos(angle) * r, 0f, Mathf.Sin(angle) * r);
+        float ringRadius = radius * (ring + 1);
+        return center + new Vector3(Mathf.Cos(angle) * ringRadius, 0f, Mathf.Sin(angle) * ringRadius);
     }
 }

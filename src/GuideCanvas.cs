@@ -39,29 +39,28 @@ public class GuideCanvas : EzPool<GuideHighlight, GuideCanvas>
 		// The list is cleared without recycling, so pooled highlights are returned only by Hide.
 		this.highlights.Clear();
 		base.gameObject.SetActive(true);
-		foreach (GameObject gameObject in highlightTargets)
+		foreach (GameObject target in highlightTargets)
 		{
-			if (gameObject != null)
+			if (target != null)
 			{
-				RectTransform component = gameObject.GetComponent<RectTransform>();
-				if (component != null)
+				RectTransform rectTransform = target.GetComponent<RectTransform>();
+				if (rectTransform != null)
 				{
-					this.CreateHighlight(component);
+					this.CreateHighlight(rectTransform);
 				}
 				else
 				{
-					Renderer renderer = gameObject.GetComponent<Renderer>();
-					this.CreateHighlight(renderer);
+					this.CreateHighlight(target.GetComponent<Renderer>());
 				}
 			}
 		}
 		// A hint prefab is optional. A null or empty path shows highlights only.
 		if (!string.IsNullOrEmpty(hintPrefabPath))
 		{
-			GameObject gameObject2 = BaseManager<ResourceManager>.instance.Instantiate(hintPrefabPath);
-			if (gameObject2 != null)
+			GameObject hint = BaseManager<ResourceManager>.instance.Instantiate(hintPrefabPath);
+			if (hint != null)
 			{
-				gameObject2.transform.SetParent(this.hints, false);
+				hint.transform.SetParent(this.hints, false);
 			}
 		}
 	}

@@ -12,11 +12,10 @@ public abstract class GuideStep : MonoBehaviour
 	{
 		if (this.highlightTargets.Count < this.targetPaths.Length)
 		{
-			string name = this.targetPaths[this.highlightTargets.Count];
-			GameObject gameObject = GameObject.Find(name);
-			if (gameObject != null)
+			GameObject target = GameObject.Find(this.targetPaths[this.highlightTargets.Count]);
+			if (target != null)
 			{
-				this.highlightTargets.Add(gameObject);
+				this.highlightTargets.Add(target);
 			}
 		}
 		else if (this.IsReady())

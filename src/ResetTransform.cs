@@ -22,9 +22,9 @@ public class ResetTransform : MonoBehaviour
         else
         {
             // Renderer.material gives this renderer its own material instance.
-            var r = GetComponent<Renderer>();
-            if (r != null && r.material.HasProperty("_Color"))
-                color = r.material.color;
+            var renderer = GetComponent<Renderer>();
+            if (renderer != null && renderer.material.HasProperty("_Color"))
+                color = renderer.material.color;
         }
     }
 
@@ -48,11 +48,11 @@ public class ResetTransform : MonoBehaviour
         }
         else
         {
-            var rb2 = GetComponent<Rigidbody2D>();
-            if (rb2 != null)
+            var rb2D = GetComponent<Rigidbody2D>();
+            if (rb2D != null)
             {
-                rb2.velocity = Vector2.zero;
-                rb2.Sleep();
+                rb2D.velocity = Vector2.zero;
+                rb2D.Sleep();
             }
         }
         
@@ -61,9 +61,9 @@ public class ResetTransform : MonoBehaviour
         if (spriteRenderer != null) spriteRenderer.color = color;
         else
         {
-            var r = GetComponent<Renderer>();
-            if (r != null && r.material.HasProperty("_Color"))
-                r.material.color = color;
+            var renderer = GetComponent<Renderer>();
+            if (renderer != null && renderer.material.HasProperty("_Color"))
+                renderer.material.color = color;
         }
     }
 }

@@ -23,15 +23,15 @@ public class SpriteTile : MonoBehaviour
 	/// </summary>
 	private void UpdateTiles(bool enabled)
 	{
-		float num = (!enabled) ? 1f : this.tilesX;
-		float num2 = (!enabled) ? 1f : this.tilesY;
+		float repeatX = (!enabled) ? 1f : this.tilesX;
+		float repeatY = (!enabled) ? 1f : this.tilesY;
 		// Scale is the tile count, as the sprite already has its size. For example, a 2x1 sprite with
 		// tilesX 3 becomes 6 units wide and 1 high.
-		base.transform.localScale = new Vector3(num, num2, 1f);
+		base.transform.localScale = new Vector3(repeatX, repeatY, 1f);
 		MaterialPropertyBlock materialPropertyBlock = new MaterialPropertyBlock();
 		this.spriteRenderer.GetPropertyBlock(materialPropertyBlock);
-		materialPropertyBlock.SetFloat("_RepeatX", num);
-		materialPropertyBlock.SetFloat("_RepeatY", num2);
+		materialPropertyBlock.SetFloat("_RepeatX", repeatX);
+		materialPropertyBlock.SetFloat("_RepeatY", repeatY);
 		this.spriteRenderer.SetPropertyBlock(materialPropertyBlock);
 	}
 

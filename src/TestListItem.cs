@@ -28,8 +28,8 @@ public class TestListItem : ScrollListItem
 
         for (int i = 0; i < thumbs.Length; i ++)
         {
-            int j = this.index * thumbs.Length + i;
-            Sprite sprite = Resources.Load<Sprite>("thumbs/" + (j + 1));
+            int thumbIndex = this.index * thumbs.Length + i;
+            Sprite sprite = Resources.Load<Sprite>("thumbs/" + (thumbIndex + 1));
             thumbs[i].sprite = sprite;
             thumbs[i].gameObject.SetActive(sprite != null);
         }
