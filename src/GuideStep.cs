@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public abstract class GuideStep : MonoBehaviour
@@ -13,18 +12,17 @@ public abstract class GuideStep : MonoBehaviour
 	{
 		if (this.highlightTargets.Count < this.targetPaths.Length)
 		{
-			string name = this.targetPaths[this.highlightTargets.Count];
-			GameObject gameObject = GameObject.Find(name);
-			if (gameObject != null)
+			GameObject target = GameObject.Find(this.targetPaths[this.highlightTargets.Count]);
+			if (target != null)
 			{
-				this.highlightTargets.Add(gameObject);
+				this.highlightTargets.Add(target);
 			}
 		}
 		else if (this.IsReady())
 		{
 			// This is set before Show, so IsReady turns false and the canvas is shown once.
 			this.active = true;
-			this.highlightTargets.ForEach(new Action<GameObject>(this.OnHighlightTarget));
+			this.highlightTargets.ForEach(this.OnHighlightTarget);
 			Singleton<GuideCanvas>.GetInstance().Show(this.highlightTargets.ToArray(), this.hintPrefabPath);
 		}
 		else if (this.IsCompleted())
@@ -32,7 +30,7 @@ public abstract class GuideStep : MonoBehaviour
 			Singleton<GuideCanvas>.GetInstance().Hide();
 			// Deactivating this object tells Guide to advance to the next step.
 			base.gameObject.SetActive(false);
-			this.highlightTargets.ForEach(new Action<GameObject>(this.OnUnhighlightTarget));
+			this.highlightTargets.ForEach(this.OnUnhighlightTarget);
 			this.highlightTargets.Clear();
 		}
 	}
