@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 
 public class CheckInManager : BaseManager<CheckInManager>
 {
